@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+namespace MyLib.File.MDFile.MDElement
+{
+    public class MDTableElement : IMDElement
+    {
+        public enum Alignment
+        {
+            None,
+
+            Left,
+            Center,
+            Right
+        }
+
+        //--------------------------------------------------
+        public int Rows { get; private set; }
+        public int Columns { get; private set; }
+        public List<string> Titles { get; private set; }
+        public GeneralStructure TableDef { get; private set; }
+        public List<GeneralStructure> ColumnDefs { get; private set; }
+
+        public List<List<GeneralStructure>> Cells { get; set; }
+        
+        private Dictionary<string, string> _columnAlignmentMapping = new Dictionary<string, string>()
+        {
+            { "--", "" },
+            { ":--", "left" },
+            { "-:-", "center" },
+            { "--:", "right" }
+        };
+
+        private Regex _attrRegex = new Regex(_attrPattern);
+        private static string _attrPattern = @"(?<{0}>.*)\s:=(?<{1}>.*)".Replace("{0}", "value").Replace("{1}", "attrs");
+
+        //--------------------------------------------------
+        //  MyLib.File.MDFile.MDElement.IMDElement
+        //--------------------------------------------------
+        public override ItemType getItemType()
+        {
+            return ItemType.Table;
+        }
+
+        //------------------------------------------------------------
+        public override string GetValue()
+        {
+            return null;
+        }
+
+        //------------------------------------------------------------
+        public MDTableElement()
+        {
+            TableDef = new GeneralStructure();
+            ColumnDefs = new List<GeneralStructure>();
+        }
+
+        //--------------------------------------------------
+        public override bool CanParse(FileOperator file)
+        {
+            ColumnDefs.Clear();
+
+            bool result = IsMatch(file.BufData);
+            if (result)
+            {
+                string temp = null;
+                if (null != (temp = file.ReadLine()))
+                {
+                    if (IsMatch(temp))
+                    {
+                        string[] ary = TrimId(temp).Split('|');
+                        foreach (string data in ary)
+                        {
+                            if (!SetColumnDef(data))
+                            {
+                                result = false;
+                                break;
+                            }
+                        }
+
+                    }
+                    else
+                    {
+                        result = false;
+                    }
+                    file.UndoRead();
+                }
+                else
+                {
+                    result = false;
+                }
+            }
+
+            return result;
+        }
+
+        //--------------------------------------------------
+        protected override IMDElement ParaseItem(FileOperator file, IMDElement firstElement)
+        {
+            TableDef.Clear();
+            if (null == Titles)
+            {
+                Titles = new List<string>();
+            }
+            else
+            {
+                Titles.Clear();
+            }
+
+            if (null == Cells)
+            {
+                Cells = new List<List<GeneralStructure>>();
+            }
+            else
+            {
+                Cells.Clear();
+            }
+
+            string[] titleList = TrimId(file.BufData).Split('|');
+
+            this.Columns = titleList.Length;
+            foreach (string cell in titleList)
+            {
+                Titles.Add(cell);
+            }
+
+            //----------------------------------------
+            //  テーブルの設定
+            //----------------------------------------
+            if (0 < this.Titles.Count)
+            {
+                string title = this.Titles[0];
+                var matche = _attrRegex.Match(title);
+                if (matche.Success)
+                {
+                    this.Titles[0] = matche.Groups["value"].Value;
+
+                    var attrs = this.ParseAttrs(matche.Groups["attrs"].Value);
+
+                    if (attrs.ContainsKey("w"))
+                    {
+                        this.TableDef.Width = attrs["w"];
+                    }
+
+                    if (attrs.ContainsKey("a"))
+                    {
+                        this.TableDef.Align = attrs["a"];
+                    }
+
+                }
+            }
+
+            //----------------------------------------
+            //  列フォーマットの行を読み飛ばし
+            //----------------------------------------
+            file.ReadLine();
+
+            //----------------------------------------
+            //  列データを読み込む
+            //----------------------------------------
+            while (file.ReadLineToBuf())
+            {
+                if (!IsMatch(file.BufData))
+                {
+                    file.UndoRead();
+                    break;
+                }
+                List<string> list = new List<string>(TrimId(file.BufData).Split('|'));
+
+                List<GeneralStructure> columnDef = new List<GeneralStructure>();
+
+                foreach (var column in list)
+                {
+                    var matche = _attrRegex.Match(column);
+
+                    GeneralStructure cell = new GeneralStructure();
+                    if (matche.Success)
+                    {
+                        cell.Value = matche.Groups["value"].Value;
+
+                        var attrs = this.ParseAttrs(matche.Groups["attrs"].Value);
+
+                        if (attrs.ContainsKey("c"))
+                        {
+                            cell.ColSpan = attrs["c"];
+                        }
+                        if (attrs.ContainsKey("r"))
+                        {
+                            cell.RowSpan = attrs["r"];
+                        }
+                    }
+                    else
+                    {
+                        cell.Value = column;
+                    }
+                    columnDef.Add(cell);
+                }
+
+                Cells.Add(columnDef);
+
+            }
+
+            return this;
+        }
+
+        //------------------------------------------------------------
+        private string TrimId(string data)
+        {
+            return data.Substring(1, data.Length - 2);
+        }
+
+        //------------------------------------------------------------
+        private bool IsMatch(string data)
+        {
+            return IsMatches(@"^\|.*\|$", data);
+        }
+
+        //------------------------------------------------------------
+        private bool SetColumnDef(string def)
+        {
+            bool result = false;
+
+            string value = def;
+            string attrsString = "";
+            var matche = _attrRegex.Match(def);
+            if (matche.Success)
+            {
+                value = matche.Groups["value"].Value;
+                attrsString = matche.Groups["attrs"].Value;
+            }
+
+            if (!_columnAlignmentMapping.ContainsKey(value))
+            {
+                return result;
+            }
+
+
+            GeneralStructure columnDef = new GeneralStructure();
+
+            columnDef.Align = _columnAlignmentMapping[value];
+
+            if (0 < attrsString.Length)
+            {
+                var attrs = ParseAttrs(attrsString);
+
+                if (attrs.ContainsKey("w"))
+                {
+                    columnDef.Width = attrs["w"];
+                }
+            }
+
+            ColumnDefs.Add(columnDef);
+
+            result = true;
+            return result;
+        }
+
+    }
+}

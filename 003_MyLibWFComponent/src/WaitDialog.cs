@@ -1,0 +1,136 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace MyLib.WF.Component
+{
+    /// <summary>
+    /// WaitDialog
+    /// </summary>
+    public partial class WaitDialog : Form
+    {
+        private delegate void Func(string val);
+
+        private static WaitDialog _wailDialog = null;
+
+
+        /// <summary>
+        /// constructor
+        /// </summary>
+        private WaitDialog()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// WaitDialog を開く
+        /// </summary>
+        public static void ShowWaitDialog()
+        {
+            // The dialog runs ShowDialog on a thread-pool thread through the delegate, so it gets
+            // its own message loop and does not block the caller.
+            Action showWaitDialog = ShowWaitDialogProc;
+            IAsyncResult result = showWaitDialog.BeginInvoke(null, null);
+            // Busy-waits until the worker thread has assigned the instance, so a Close or
+            // SetMessage call right after this one finds the dialog.
+            while (true)
+            {
+                if (null != _wailDialog)
+                {
+                    break;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// WaitDialog を閉じる
+        /// </summary>
+        public static void CloseWaitDialog()
+        {
+            if (IsInvalid())
+            {
+                return;
+            }
+            else if (_wailDialog.InvokeRequired)
+            {
+                // The call is marshalled to the thread that created the dialog; Invoke waits until
+                // the close has run.
+                _wailDialog.Invoke(new Action(CloseWaitDialog));
+            }
+            else
+            {
+                _wailDialog.Close();
+            }
+        }
+
+
+        /// <summary>
+        /// WaitDialog のメッセージをセットする。
+        /// </summary>
+        public static void SetMessage(string message)
+        {
+            if (IsInvalid())
+            {
+                return;
+            }
+            else if (_wailDialog.InvokeRequired)
+            {
+                // Control updates must run on the dialog's own thread, so the call is re-entered
+                // there.
+                _wailDialog.Invoke(new Func(SetMessage),message);
+            }
+            else
+            {
+                _wailDialog.cMessage.Text = message;
+            }
+        }
+
+
+        /// <summary>
+        /// シングルトンを取得
+        /// </summary>
+        public static WaitDialog GetInstance()
+        {
+            return _wailDialog;
+        }
+
+
+        /// <summary>
+        /// インスタンス生成
+        /// </summary>
+        private static void ShowWaitDialogProc()
+        {
+            // A closed dialog is disposed, so a new instance is made for each open after a close.
+            if (IsInvalid())
+            {
+                _wailDialog = new WaitDialog();
+            }
+            // ShowDialog blocks this worker thread until the dialog is closed.
+            _wailDialog.ShowDialog();
+        }
+
+        
+        /// <summary>
+        /// インスタンスが無効か
+        /// </summary>
+        private static bool IsInvalid()
+        {
+            bool ret = false;
+            if (null == _wailDialog || _wailDialog.IsDisposed)
+            {
+                ret = true;
+            }
+            return ret;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
