@@ -79,7 +79,7 @@ namespace MyMarkdownViewer.Util
             Dictionary<IMDElement.ItemType, ElementPair> converterTable = new Dictionary<IMDElement.ItemType, ElementPair>()
             {
                 { IMDElement.ItemType.ImageBlock,           new ElementPair( null, new HTMLImageElement(),             convertToImageBlock) },
-                { IMDElement.ItemType.IndentedCode,         new ElementPair( null, new HTMLCodeElement(),              converToCode ) },
+                { IMDElement.ItemType.Code,                 new ElementPair( null, new HTMLCodeElement(),              converToCode ) },
                 { IMDElement.ItemType.Header,               new ElementPair( null, new HTMLHeaderElement(),            converToHeader ) },
                 { IMDElement.ItemType.Paragraph,            new ElementPair( null, new HTMLParagraphElement(),         convertToParagraph ) },
                 { IMDElement.ItemType.Break,                new ElementPair( null, new HTMLBreakElement(),             convertToBreak ) },
@@ -87,7 +87,7 @@ namespace MyMarkdownViewer.Util
                 { IMDElement.ItemType.List,                 new ElementPair( null, new HTMLListElement(),              convertToList ) },
                 { IMDElement.ItemType.Blockquotes,          new ElementPair( null, new HTMLBlockquoteElement(),        convertToBlockquotes ) },
                 { IMDElement.ItemType.HorizontalRule,       new ElementPair( null, new HTMLHorizontalRuleElement(),    convertToHorizontalRule ) },
-                { IMDElement.ItemType.Blank,                new ElementPair( null, null,                               convertToEmtpy ) },
+                { IMDElement.ItemType.Empty,                new ElementPair( null, null,                               convertToEmtpy ) },
             };
 
             List<ElementPair> innerConverterList = new List<ElementPair>()
@@ -274,7 +274,7 @@ namespace MyMarkdownViewer.Util
             Dictionary<MDListElement.ListType, HTMLListElement.ListType> typeMapping = new Dictionary<MDListElement.ListType, HTMLListElement.ListType>()
             {
                 {MDListElement.ListType.Ordered,    HTMLListElement.ListType.Ordered },
-                {MDListElement.ListType.Unordered,  HTMLListElement.ListType.UnOrdered }
+                {MDListElement.ListType.Unordered,  HTMLListElement.ListType.Unordered }
             };
 
             htmlList.clear();

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace MyLib.WF.Component
+{
+    /// <summary>
+    /// ContextMenuStrip拡張
+    /// </summary>
+    public class ContextMenuStripEx : ContextMenuStrip
+    {
+    }
+}
