@@ -224,9 +224,8 @@ namespace MyMarkdownViewer.Component
         /// <param name="node"></param>
         public void RemoveChild(MDTreeNode node)
         {
-            // Removes only from the top level of the tree; a nested node is not found here and
-            // stays in place.
-            Nodes.Remove(node);
+            // Removes the node from whichever parent holds it, nested or at the top level.
+            node.Remove();
         }
         #endregion
 

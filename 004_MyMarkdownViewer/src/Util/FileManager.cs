@@ -327,9 +327,10 @@ namespace MyMarkdownViewer.Util
             DirectoryOperator mmvDir = null;
 
             ExpandDataTable expandData = new ExpandDataTable();
+            expandData.OpenDatabase();
 
             // A record exists when this archive was unpacked before.
-            if (expandData.SelectBySource(mmvFile.FilePath))
+            if (expandData.SelectBySource(mmvFile.FilePath) && expandData.Read())
             {
                 mmvDir = new DirectoryOperator(expandData.ExpandDir);
 
@@ -368,7 +369,7 @@ namespace MyMarkdownViewer.Util
             expandData.LastWriteTime = mmvFile.LastWriteTimeString;
             expandData.ExpandDir = mmvDir.FilePath;
             // The creation time is filled only when still unset.
-            if (expandData.Created == null)
+            if (string.IsNullOrEmpty(expandData.Created))
             {
                 expandData.Created = DateTime.Now.ToString("yyyyMMddHHmmss");
             }

@@ -10,13 +10,14 @@ namespace MyMarkdownViewer.Util
         /// <summary>
         /// Working data lives beside the executable, so the program folder must be writable.
         /// </summary>
-        public static readonly string AppDataDir = Application.StartupPath + @"\AppData";
+        public static readonly string AppDataDir = System.IO.Path.Combine(Application.StartupPath, "AppData");
         public static readonly string CacheDir = Application.StartupPath + @"\AppCache";
         /// <summary>
         /// Archives are unpacked under this folder; files whose path starts with it are treated as
-        /// already unpacked and kept out of the cache table.
+        /// already unpacked and kept out of the cache table. Path.Combine uses the system's own
+        /// separator, the one that the paths listed from the folder carry.
         /// </summary>
-        public static readonly string ExpandDir = AppDataDir + @"\MMV";
+        public static readonly string ExpandDir = System.IO.Path.Combine(AppDataDir, "MMV");
 
         public static readonly string CssFileList = AppDataDir + @"\CssFileList.data";
         public static readonly string SettingFile = AppDataDir + @"\CacheFileList.data";

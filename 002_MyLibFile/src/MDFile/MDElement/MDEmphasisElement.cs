@@ -54,9 +54,9 @@ namespace MyLib.File.MDFile.MDElement
         public override bool CanParse(string data)
         {
             // A span must begin at the string's start or after whitespace, and end before
-            // whitespace or the end; that whitespace is part of the match. In "a **b** c", data is
-            // "b", MatchIndex is 1 and MatchLength is 7.
-            string pattern = @"(^|\s)\*\*(?<{0}>.*?)\*\*(\s|$)";
+            // whitespace or the end; that whitespace stays outside the match. In "a **b** c", data
+            // is "b", MatchIndex is 2 and MatchLength is 5.
+            string pattern = @"(?<=^|\s)\*\*(?<{0}>.*?)\*\*(?=\s|$)";
             pattern = pattern.Replace( "{0}", GroupKey.Data );
             return IsMatches(pattern, data);
         }

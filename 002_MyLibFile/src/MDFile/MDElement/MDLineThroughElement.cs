@@ -26,7 +26,7 @@ namespace MyLib.File.MDFile.MDElement
         //-----------------------------------------------------------------------
         public override bool CanParse(string data)
         {
-            string pattern = @"(^|\s)~~(?<{0}>.*?)~~(\s|$)".Replace("{0}", "data");
+            string pattern = @"(?<=^|\s)~~(?<{0}>.*?)~~(?=\s|$)".Replace("{0}", "data");
             return IsMatches(pattern, data);
         }
         //-----------------------------------------------------------------------
