@@ -192,10 +192,12 @@ namespace MyMarkdownViewer.Forms {
         }
 
         /// <summary>
-        /// Rebuilds the grid from the database for the selected group and drops any unsaved rows.
+        /// Rebuilds the grid from the database for the selected group and drops any unsaved rows;
+        /// the controls that need a group are turned on.
         /// </summary>
         void ShowCssList() {
             AllowDrop = true;
+            cAddCss.Enabled = true;
             cSave.Enabled = true;
             cCssList.RowCount = 0;
             using(var table = new CssGroupItemTable()) {

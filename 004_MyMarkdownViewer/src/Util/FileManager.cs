@@ -326,67 +326,69 @@ namespace MyMarkdownViewer.Util
         {
             DirectoryOperator mmvDir = null;
 
-            ExpandDataTable expandData = new ExpandDataTable();
-            expandData.OpenDatabase();
-
-            // A record exists when this archive was unpacked before.
-            if (expandData.SelectBySource(mmvFile.FilePath) && expandData.Read())
+            using (ExpandDataTable expandData = new ExpandDataTable())
             {
-                mmvDir = new DirectoryOperator(expandData.ExpandDir);
+                expandData.OpenDatabase();
 
-                // ファイルが更新されていない場合は展開済みディレクトリを返す
-                if (mmvDir.Exists() &&
-                    mmvFile.LastWriteTimeString.Equals(expandData.LastWriteTime))
+                // A record exists when this archive was unpacked before.
+                if (expandData.SelectBySource(mmvFile.FilePath) && expandData.Read())
                 {
-                    form.Invoke(this._onPreparedDirectory, true, mmvDir);
+                    mmvDir = new DirectoryOperator(expandData.ExpandDir);
+
+                    // ファイルが更新されていない場合は展開済みディレクトリを返す
+                    if (mmvDir.Exists() &&
+                        mmvFile.LastWriteTimeString.Equals(expandData.LastWriteTime))
+                    {
+                        form.Invoke(this._onPreparedDirectory, true, mmvDir);
+                        return;
+                    }
+
+                    // An outdated folder is cleared and its record dropped; the same folder path is
+                    // then used again for the fresh unpack.
+                    mmvDir.Delete();
+                    expandData.DeleteBySource(mmvFile.FilePath);
+                }
+                else
+                {
+                    // New folders are named by the current time to the second under the unpack root.
+                    mmvDir = new DirectoryOperator(PathInfo.ExpandDir + @"\" + DateTime.Now.ToString("yyyyMMddHHmmss"));
+                }
+
+                mmvDir.Create();
+
+                // 展開
+                ZipOperator zip = new ZipOperator(mmvFile);
+                if (!zip.Extract(mmvDir))
+                {
+                    // On failure the partly filled folder is passed back and no record is written.
+                    form.Invoke(this._onPreparedDirectory, false, mmvDir);
                     return;
                 }
 
-                // An outdated folder is cleared and its record dropped; the same folder path is
-                // then used again for the fresh unpack.
-                mmvDir.Delete();
-                expandData.DeleteBySource(mmvFile.FilePath);
-            }
-            else
-            {
-                // New folders are named by the current time to the second under the unpack root.
-                mmvDir = new DirectoryOperator(PathInfo.ExpandDir + @"\" + DateTime.Now.ToString("yyyyMMddHHmmss"));
-            }
-
-            mmvDir.Create();
-
-            // 展開
-            ZipOperator zip = new ZipOperator(mmvFile);
-            if (!zip.Extract(mmvDir))
-            {
-                // On failure the partly filled folder is passed back and no record is written.
-                form.Invoke(this._onPreparedDirectory, false, mmvDir);
-                return;
-            }
-
-            // データベースに登録
-            expandData.Source = mmvFile.FilePath;
-            expandData.LastWriteTime = mmvFile.LastWriteTimeString;
-            expandData.ExpandDir = mmvDir.FilePath;
-            // The creation time is filled only when still unset.
-            if (string.IsNullOrEmpty(expandData.Created))
-            {
-                expandData.Created = DateTime.Now.ToString("yyyyMMddHHmmss");
-            }
-            expandData.Modified = DateTime.Now.ToString("yyyyMMddHHmmss");
-            expandData.Insert();
-
-            // キャッシュファイルの数が制限値以上ならば削除する
-            var response = expandData.DeleteByCount(AppSettingsData.GetInstance().MaxExpandCount);
-            if (response.Item1)
-            {
-                foreach (string s in response.Item2)
+                // データベースに登録
+                expandData.Source = mmvFile.FilePath;
+                expandData.LastWriteTime = mmvFile.LastWriteTimeString;
+                expandData.ExpandDir = mmvDir.FilePath;
+                // The creation time is filled only when still unset.
+                if (string.IsNullOrEmpty(expandData.Created))
                 {
-                    new DirectoryOperator(s).Delete();
+                    expandData.Created = DateTime.Now.ToString("yyyyMMddHHmmss");
                 }
-            }
+                expandData.Modified = DateTime.Now.ToString("yyyyMMddHHmmss");
+                expandData.Insert();
 
-            form.Invoke(this._onPreparedDirectory, true, mmvDir);
+                // キャッシュファイルの数が制限値以上ならば削除する
+                var response = expandData.DeleteByCount(AppSettingsData.GetInstance().MaxExpandCount);
+                if (response.Item1)
+                {
+                    foreach (string s in response.Item2)
+                    {
+                        new DirectoryOperator(s).Delete();
+                    }
+                }
+
+                form.Invoke(this._onPreparedDirectory, true, mmvDir);
+            }
         }
 
         /// <summary>
