@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -41,6 +42,18 @@ namespace Tests
             var args = new DragEventArgsEx(new DragEventArgs(null, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
             args.Files = files;
             return args;
+        }
+
+        /// <summary>
+        /// Puts a default-application opener on PATH that only notes what it was asked to open.
+        /// </summary>
+        public static string Opener(string dir)
+        {
+            string log = Path.Combine(dir, "opened.txt");
+            string script = TestUtil.Write(dir, "bin/xdg-open", "#!/bin/sh\necho \"$1\" >> '" + log + "'\n");
+            Process.Start("chmod", "+x " + script).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(script) + ":" + Environment.GetEnvironmentVariable("PATH"));
+            return log;
         }
 
         static void Click(Form form, string item)
@@ -84,6 +97,17 @@ namespace Tests
                 File.SetLastWriteTime(note, DateTime.Now.AddMinutes(1));
                 Click(form, "cDisplay_Reload");
                 Assert.Contains("<h1>Changed</h1>", File.ReadAllText(page));
+
+                string opened = Opener(dir);
+                File.WriteAllText(note, "# Edited\n");
+                File.SetLastWriteTime(note, DateTime.Now.AddMinutes(2));
+                Click(form, "cTool_OpenEditor");
+                for (int i = 0; i < 50 && !File.Exists(opened); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.Equal(note, File.ReadAllText(opened).Trim());
+                Assert.Contains("<h1>Edited</h1>", File.ReadAllText(page));
                 form.Close();
             }
             Assert.False(File.Exists(page));
@@ -97,6 +121,8 @@ namespace Tests
             var caches = new List<FileOperator>();
             FileManager.OnPreparedMDFile done = (result, md, cache) => { Assert.True(result); caches.Add(cache); };
             FileOperator first = new FileOperator(TestUtil.Write(dir, "first.md", "first"));
+            // the cache keeps the newest by the second they were made: start after earlier tests' notes
+            Thread.Sleep(1100);
 
             FileManager.GetInstance().PrepareMDFileAsynch(first, done);
             File.AppendAllText(caches[0].FilePath, "<!-- kept -->");
