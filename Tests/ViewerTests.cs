@@ -62,7 +62,7 @@ namespace Tests
         }
 
         [Fact]
-        public void StartOpenDroppedNoteZoomReloadAndCloseRemovesThePage()
+        public void StartOpenDroppedNoteZoomReloadEditAndExitRemovesThePage()
         {
             string dir = TestUtil.NewDir();
             string note = TestUtil.Write(dir, "note.md", "# Title\n\nSome **strong** and __bold__ words & <b>\n");
@@ -108,7 +108,7 @@ namespace Tests
                 }
                 Assert.Equal(note, File.ReadAllText(opened).Trim());
                 Assert.Contains("<h1>Edited</h1>", File.ReadAllText(page));
-                form.Close();
+                Click(form, "cFile_Exit");
             }
             Assert.False(File.Exists(page));
         }

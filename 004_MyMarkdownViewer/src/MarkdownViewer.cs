@@ -364,7 +364,9 @@ namespace MyMarkdownViewer
         {
             try
             {
-                Application.Exit();
+                // Closing the main window ends Application.Run, and unlike Application.Exit under
+                // Mono it raises FormClosed, which deletes the generated pages.
+                this.Close();
             }
             catch (Exception ex)
             {
