@@ -1,6 +1,7 @@
 /*
  * Markdown archives (.mmv): unpacked, recorded, reused, unpacked again when changed, pruned past
- * the set count, and the two stores emptied from the settings dialog.
+ * the set count, shown from the main window, and the two stores emptied from the settings dialog.
+ * The unpack folders are named by the second, so each test waits one before it unpacks.
  */
 using System;
 using System.Collections.Generic;
@@ -11,6 +12,8 @@ using System.Threading;
 using System.Windows.Forms;
 using MyLib.File;
 using MyLib.WF.Component;
+using MyMarkdownViewer;
+using MyMarkdownViewer.Component;
 using MyMarkdownViewer.Data;
 using MyMarkdownViewer.Forms;
 using MyMarkdownViewer.Util;
@@ -54,6 +57,7 @@ namespace Tests
             string dir = TestUtil.NewDir();
             string book = Zip(dir, "book.mmv", "# Book");
             AppSettingsData.GetInstance().MaxExpandCount = 1;
+            Thread.Sleep(1100);
 
             DirectoryOperator first = Open(book);
             Assert.StartsWith(PathInfo.ExpandDir, first.FilePath);
@@ -82,10 +86,33 @@ namespace Tests
         }
 
         [Fact]
+        public void ArchiveDroppedOnTheWindowShowsItsTreeAndNotesWithTheEditorOff()
+        {
+            string dir = TestUtil.NewDir();
+            Thread.Sleep(1100);
+            string book = Zip(dir, "book.mmv", "# Book");
+            AppSettingsData.GetInstance().MaxExpandCount = 30;
+            using (MarkdownViewer form = new MarkdownViewer())
+            {
+                form.Show();
+                TestUtil.Call(form, "MarkdownViewer_FilesDragDrop", form, ViewerTests.Drop(book));
+                MDTreeView tree = TestUtil.Field<MDTreeView>(form, "cMDFileTree");
+                MDTreeNode root = (MDTreeNode)tree.Nodes[0];
+                Assert.StartsWith(PathInfo.ExpandDir, root.GetDirectoryOperator().FilePath);
+
+                tree.SelectedNode = root.Nodes.Cast<MDTreeNode>().Single(n => n.Text == "index.md");
+                Assert.Equal("index.md", form.Text);
+                Assert.False(TestUtil.Field<ToolStripItem>(form, "cTool_OpenEditor").Enabled);
+                Assert.True(File.Exists(Path.Combine(root.GetDirectoryOperator().FilePath, "~$index.htm")));
+                Assert.Equal(book, RecentlyOpenData.GetInstance().Files[0]);
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void SettingsDeleteButtonsEmptyBothStoresAndAreOffWithoutTheirFolders()
         {
             string dir = TestUtil.NewDir();
-            // unpack folders are named by the second
             Thread.Sleep(1100);
             Open(Zip(dir, "book.mmv", "# Book"));
             FileManager.GetInstance().PrepareMDFileAsynch(new FileOperator(TestUtil.Write(dir, "n.md", "n")), (result, md, c) => { });

@@ -114,6 +114,36 @@ namespace Tests
         }
 
         [Fact]
+        public void ConverterWritesEveryBlockOfANote()
+        {
+            string dir = TestUtil.NewDir();
+            string note = TestUtil.Write(dir, "all.md",
+                "## Sub\n\nA **em** b __strong__ c ~~del~~ [site](http://x/) ![pic](p.png :=w=5)  \nnext\n\n" +
+                "* a\n    1. a1\n* b\n\n| T :=w=80%&a=center | U |\n|-:-|--:|\n| x :=c=2 | y |\n\n" +
+                "```\nif (a < b)\n```\n\n> said\n\n---\n\n![big](big.png :=w=300&a=right)\n\n\n\nend\n");
+            AppSettingsData.GetInstance().HTMLEscape = true;
+            new MdFileConverter().convert(note, Path.Combine(dir, "all.htm"));
+            string html = File.ReadAllText(Path.Combine(dir, "all.htm")).Replace("\r\n", "\n");
+
+            foreach (string part in new[] {
+                "<h2>Sub</h2>",
+                "<p>A <em>em</em> b <strong>strong</strong> c <span style=\"text-decoration:line-through\">del</span> " +
+                "<a href=\"http://x/\">site</a> <img src=\"p.png\" alt=\"pic\" width=\"5\"/><br/>\nnext</p>",
+                "<ul>\n<li>a<ol>\n<li>a1</li>\n</ol>\n</li>\n<li>b</li>\n</ul>",
+                "<table  align=\"center\"  style=\"width:80%;\" >",
+                "<colgroup style=\"text-align:center;\"  /><colgroup style=\"text-align:right;\"  />",
+                "<tr><td colspan=\"2\" > x</td><td> y </td></tr>",
+                "<code><pre>if (a &lt; b)</pre></code>",
+                "<blockquote> said</blockquote>",
+                "<hr/>",
+                "<div align=\"right\"><img src=\"big.png\" alt=\"big\" width=\"300\"/></div>\n<br/>",
+                "<p>end</p>\n</body>\n</html>" })
+            {
+                Assert.Contains(part, html);
+            }
+        }
+
+        [Fact]
         public void CacheIsReusedWhileTheNoteIsUnchangedAndPrunedPastTheCount()
         {
             string dir = TestUtil.NewDir();
