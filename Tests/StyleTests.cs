@@ -77,8 +77,9 @@ namespace Tests
 
                 Assert.False((bool)TestUtil.Call(form, "CssEdit_FilesDragEnter", form, ViewerTests.Drop(TestUtil.Write(dir, "c.txt", ""))));
                 Assert.True((bool)TestUtil.Call(form, "CssEdit_FilesDragEnter", form, ViewerTests.Drop(Path.Combine(dir, "c.txt"), a)));
-                TestUtil.Call(form, "CssEdit_FilesDragDrop", form, ViewerTests.Drop(a, b, a));
+                TestUtil.Call(form, "CssEdit_FilesDragDrop", form, ViewerTests.Drop(a, b, a, TestUtil.Write(dir, "c.css", "")));
                 DataGridViewEx grid = TestUtil.Field<DataGridViewEx>(form, "cCssList");
+                TestUtil.Call(form, "cCssList_CellContentClick", grid, new DataGridViewCellEventArgs(5, 2));
                 TestUtil.Call(form, "cCssList_CellContentClick", grid, new DataGridViewCellEventArgs(3, 1));
                 grid[0, 1].Value = false;
                 TestUtil.Call(form, "cSave_Click", form, EventArgs.Empty);

@@ -220,6 +220,35 @@ namespace Tests
         }
 
         [Fact]
+        public void FolderDroppedOnTheWindowIsListedReloadedAndItsNoteDeleted()
+        {
+            string dir = TestUtil.NewDir();
+            string inner = TestUtil.Write(dir, "sub/inner.md", "# Inner\n");
+            using (MarkdownViewer form = new MarkdownViewer())
+            {
+                form.Show();
+                TestUtil.Call(form, "MarkdownViewer_FilesDragDrop", form, Drop(dir));
+                MDTreeView tree = TestUtil.Field<MDTreeView>(form, "cMDFileTree");
+                Assert.Equal(dir, ((MDTreeNode)tree.Nodes[0]).GetDirectoryOperator().FilePath);
+                Assert.Equal(dir, RecentlyOpenData.GetInstance().Files[0]);
+
+                TestUtil.Write(dir, "later.md", "");
+                Click(form, "cDisplay_ReloadDirectory");
+                MDTreeNode root = (MDTreeNode)tree.Nodes[0];
+                Assert.Equal(new[] { "sub", "later.md" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+                tree.SelectedNode = root.Nodes[0].Nodes[0];
+                Assert.Equal(inner, form.Text);
+                TestUtil.Call(form, "cMDFileTreeMenu_Opening", form, new System.ComponentModel.CancelEventArgs());
+                Assert.False(TestUtil.Field<ToolStripItem>(form, "cMDFileTreeMenu_Add").Enabled);
+                TestUtil.Call(form, "cMDFileTreeMenu_Delete_Click", form, EventArgs.Empty);
+                Assert.False(File.Exists(inner));
+                Assert.Empty(root.Nodes[0].Nodes);
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void NewFileNameGetsTheMdExtensionWhenMissing()
         {
             using (MyMarkdownViewer.Forms.NewFileName form = new MyMarkdownViewer.Forms.NewFileName())
