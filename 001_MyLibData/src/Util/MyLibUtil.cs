@@ -41,14 +41,18 @@ namespace MyLib.Util
 
             try
             {
-                ProcessStartInfo info = new ProcessStartInfo(file);
-                info.UseShellExecute = true;
+                ProcessStartInfo info;
 
                 // Windows以外は xdg-open に任せる
                 if (Environment.OSVersion.Platform == PlatformID.Unix)
                 {
                     info = new ProcessStartInfo("xdg-open", "\"" + file + "\"");
                     info.UseShellExecute = false;
+                }
+                else
+                {
+                    info = new ProcessStartInfo(file);
+                    info.UseShellExecute = true;
                 }
 
                 using (Process process = Process.Start(info))
