@@ -1,6 +1,7 @@
 /*
  * Markdown archives (.mmv): unpacked, recorded, reused, unpacked again when changed, pruned past
- * the set count, shown from the main window, and the two stores emptied from the settings dialog.
+ * the set count, shown from the main window, left unrecorded when broken, and the two stores emptied
+ * from the settings dialog.
  * The unpack folders are named by the second, so each test waits one before it unpacks.
  */
 using System;
@@ -105,6 +106,26 @@ namespace Tests
                 Assert.False(TestUtil.Field<ToolStripItem>(form, "cTool_OpenEditor").Enabled);
                 Assert.True(File.Exists(Path.Combine(root.GetDirectoryOperator().FilePath, "~$index.htm")));
                 Assert.Equal(book, RecentlyOpenData.GetInstance().Files[0]);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void BrokenArchiveIsNotRecordedAndTheWindowStaysOpenForTheNext()
+        {
+            string dir = TestUtil.NewDir();
+            Thread.Sleep(1100);
+            string broken = TestUtil.Write(dir, "broken.mmv", "not a zip");
+            using (MarkdownViewer form = new MarkdownViewer())
+            {
+                form.Show();
+                TestUtil.Call(form, "MarkdownViewer_FilesDragDrop", form, ViewerTests.Drop(broken));
+                Assert.True(form.Visible);
+                Assert.DoesNotContain(broken, ViewerTests.Query("select source from expand_data"));
+
+                string book = Zip(dir, "book.mmv", "# Book");
+                TestUtil.Call(form, "MarkdownViewer_FilesDragDrop", form, ViewerTests.Drop(book));
+                Assert.Contains(book, ViewerTests.Query("select source from expand_data"));
                 form.Close();
             }
         }

@@ -43,9 +43,17 @@ namespace MyLib.File
         public bool Extract(DirectoryOperator dest)
         {
 			// ExtractToDirectory creates the destination folder when needed and throws if a file
-			// it would write already exists. True is therefore the only value returned; failures
-			// arrive as exceptions.
-			ZipFile.ExtractToDirectory(Zip.FilePath, dest.FilePath);
+			// it would write already exists or the file is no zip; such a failure is logged and
+			// reported as false.
+			try
+			{
+				ZipFile.ExtractToDirectory(Zip.FilePath, dest.FilePath);
+			}
+			catch (System.Exception e)
+			{
+				MyLib.Util.LogUtil.Critical(e);
+				return false;
+			}
             return true;
         }
     }
