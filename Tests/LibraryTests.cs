@@ -42,15 +42,21 @@ namespace Tests
 
             stmt.ClearBind();
             stmt.Bind(true);
-            Assert.Equal("select * from t where a=1 and b=? and c=? and d=? ", stmt.GetBindSql());
+            stmt.Bind((string)null);
+            Assert.Equal("select * from t where a=1 and b=NULL and c=? and d=? ", stmt.GetBindSql());
         }
 
         [Fact]
         public void TransactionsCommitOrRollBackAndCloseRollsBackOpenWork()
         {
             string file = Path.Combine(TestUtil.NewDir(), "t.db");
-            SQLiteDatabase db = new SQLiteDatabase(file);
+            SQLiteDatabase db = new SQLiteDatabase(Path.Combine(file, "missing", "t.db"));
+            Assert.False(db.Open());
+            Assert.False(db.Open());
+            Assert.False(db.IsOpen);
+            db.DatabaseFile = file;
             Assert.True(db.Open());
+            Assert.True(db.IsOpen);
             db.ExecuteNonQuery("create table t(v TEXT, b INTEGER)");
 
             db.BeginTrans();
@@ -70,6 +76,7 @@ namespace Tests
             db.BeginTrans();
             db.ExecuteNonQuery("insert into t values('c', 1)");
             db.Close();
+            Assert.False(db.IsOpen);
 
             Assert.True(db.Open());
             Assert.Equal(1, Count(db));

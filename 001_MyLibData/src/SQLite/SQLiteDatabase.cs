@@ -94,11 +94,14 @@ namespace MyLib.Data.SQLite
                 }
 
                 ret = true;
+                this.IsOpen = true;
 
             } catch (Exception ex)
             {
-                // The error is only written to the console, and the caller sees false.
+                // The error is only written to the console, and the caller sees false. The
+                // unopened connection is released, so the next Open tries again.
                 Console.WriteLine(ex.Message);
+                this.Close();
             }
 
             return ret;
@@ -130,6 +133,7 @@ namespace MyLib.Data.SQLite
 
                 _connection = null;
             }
+            this.IsOpen = false;
         }
         #endregion
 
@@ -225,13 +229,14 @@ namespace MyLib.Data.SQLite
         /// <returns>データセット</returns>
         public SQLiteRecordset OpenRecordset(string sql)
         {
-            // The command is not wrapped in using here, because the returned reader must stay
-            // usable after this method returns. The caller ends it through SQLiteRecordset.
-            SQLiteCommand command = _connection.CreateCommand();
+            // Disposing the command while its reader is open leaves the reader usable; the
+            // command is released when the caller closes the reader through SQLiteRecordset.
+            using (SQLiteCommand command = _connection.CreateCommand())
+            {
+                command.CommandText = sql;
 
-            command.CommandText = sql;
-
-            return new SQLiteRecordset(command.ExecuteReader());
+                return new SQLiteRecordset(command.ExecuteReader());
+            }
         }
         #endregion
 

@@ -28,10 +28,13 @@ namespace MyLib.Data.SQLite
 
             for (int i = 0; i < _reader.FieldCount; i++)
             {
-                // Dictionary.Add throws if two result columns share a name, for example an
-                // unaliased id taken from two joined tables. Keys are compared exactly and are
-                // case-sensitive.
-                _columnMap.Add(_reader.GetName(i), i);
+                // When two result columns share a name, for example an unaliased id taken from
+                // two joined tables, the name reaches the first of them. Keys are compared exactly
+                // and are case-sensitive.
+                if (!_columnMap.ContainsKey(_reader.GetName(i)))
+                {
+                    _columnMap.Add(_reader.GetName(i), i);
+                }
             }
         }
 

@@ -55,12 +55,15 @@ namespace MyLib.Data.SQLite
             /// <returns>記入可能なSQL値</returns>
             public string GetSQLValue()
             {
-                // A null Text value makes the Replace call throw NullReferenceException when the
-                // SQL is built.
+                // A null Text value is written as NULL.
                 string ret = this.Value;
 
+                if(ret == null)
+                {
+                    ret = "NULL";
+                }
                 // 必要ならばシングルクオートで括る
-                if(Type == BindType.Text)
+                else if(Type == BindType.Text)
                 {
                     // Each quote is doubled and the whole value is wrapped in quotes. Example:
                     // O'Brien becomes 'O''Brien'.
