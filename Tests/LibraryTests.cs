@@ -9,6 +9,7 @@ using System.Linq;
 using MyLib.Data;
 using MyLib.Data.SQLite;
 using MyLib.File;
+using MyLib.File.HTMLFile.HTMLElement;
 using MyLib.File.MDFile;
 using MyLib.File.MDFile.MDElement;
 using MyMarkdownViewer.Data;
@@ -115,6 +116,13 @@ namespace Tests
                 Assert.Equal(new[] { "2", "3", "4", "5", "6", "7" }, replay);
                 Assert.True(file.Eof);
             }
+            using (FileOperator file = new FileOperator(TestUtil.Write(TestUtil.NewDir(), "one.txt", "1\n2\n"), FileOperator.OpenMode.Read))
+            {
+                file.ReadLine();
+                Assert.True(file.UndoRead());
+                Assert.False(file.UndoRead());
+                Assert.Equal("1", file.ReadLine());
+            }
         }
 
         [Fact]
@@ -142,7 +150,7 @@ namespace Tests
         public void ParserHandsOutOneElementPerBlock()
         {
             string path = TestUtil.Write(TestUtil.NewDir(), "in.md",
-                "# Head\nline one\nline two\n\n* a\n    * b\n* c\n1. x\n|t1 :=w=50|t2|\n|:--|--:|\n|1 :=c=2|2|\n" +
+                "# Head\nline one\n line two\n\n* a 2. z\n    * b\n            * b2\n* c\n1. x\nsee 3. y\n|t1 :=w=50|t2|\n|:--|--:|\n|1 :=c=2|2|\n" +
                 "```\ncode <1>\n```\n> q\n---\n![i](s.png :=w=10&a=center)\n\n\n\nend\n");
             var items = new List<string>();
             using (FileOperator file = new FileOperator(path, FileOperator.OpenMode.Read))
@@ -166,6 +174,7 @@ namespace Tests
                         Assert.Equal(new[] { "left", "right" }, table.ColumnDefs.Select(c => c.Align));
                         Assert.Equal("50", table.TableDef.Width);
                         Assert.Equal("2", table.Cells[0][0].ColSpan);
+                        Assert.Equal(1, table.Rows);
                     }
                     if (item is MDImageBlockElement image)
                     {
@@ -174,9 +183,11 @@ namespace Tests
                     }
                 }
             }
-            Assert.Equal(new[] { "Header:Head", "Paragraph:line one\r\nline two", "Empty:", "List:", "List:", "Table:",
-                                 "Code:code <1>", "Blockquotes: q", "HorizontalRule:", "ImageBlock:s.png", "Break:", "Paragraph:end" },
+            Assert.Equal(new[] { "Header:Head", "Paragraph:line one\r\n line two", "Empty:", "List:", "List:", "Paragraph:see 3. y",
+                                 "Table:", "Code:code <1>", "Blockquotes:q", "HorizontalRule:", "ImageBlock:s.png", "Break:", "Paragraph:end" },
                          items);
+            Assert.Equal(IHTMLElement.HTMLElement.Emphasis, new HTMLEmphasisElement().getElementType());
+            Assert.Equal("<table >\n\n<tr></tr>\n</table>\n", new HTMLTableElement("t").ToString());
         }
 
         [Fact]

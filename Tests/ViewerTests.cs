@@ -134,7 +134,7 @@ namespace Tests
                 "<colgroup style=\"text-align:center;\"  /><colgroup style=\"text-align:right;\"  />",
                 "<tr><td colspan=\"2\" > x</td><td> y </td></tr>",
                 "<code><pre>if (a &lt; b)</pre></code>",
-                "<blockquote> said</blockquote>",
+                "<blockquote>said</blockquote>",
                 "<hr/>",
                 "<div align=\"right\"><img src=\"big.png\" alt=\"big\" width=\"300\"/></div>\n<br/>",
                 "<p>end</p>\n</body>\n</html>" })

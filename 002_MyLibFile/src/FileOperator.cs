@@ -429,10 +429,11 @@ namespace MyLib.File
         public bool UndoRead()
         {
             // 5回以上戻せない
-            if (maxHistoryCount <= _historyLine + 1) {
-                // _historyLine can climb to 4 at most, matching the five lines kept, so a sixth
-                // undo in a row without a ReadLine between returns false and changes nothing. On
-                // success CurrentLine drops by one, and the replay that follows raises it again.
+            if (maxHistoryCount <= _historyLine + 1 || _histories.Count <= _historyLine + 1) {
+                // _historyLine can climb to 4 at most, matching the five lines kept, and never past
+                // the lines read so far, so a further undo without a ReadLine between returns
+                // false and changes nothing. On success CurrentLine drops by one, and the replay
+                // that follows raises it again.
                 return false;
             }
 
@@ -477,9 +478,11 @@ namespace MyLib.File
         /// <param name="isDisposing"></param>
         protected virtual void Dispose(bool isDisposing)
         {
-            // Close runs before the disposed check, so every call releases any reader or writer
-            // opened since the last one.
-            this.Close();
+            // Close runs before the disposed check, so every explicit call releases any reader or
+            // writer opened since the last one. The finalizer leaves them to their own finalizers.
+            if(isDisposing) {
+                this.Close();
+            }
 
             if(_disposed) {
                 return;

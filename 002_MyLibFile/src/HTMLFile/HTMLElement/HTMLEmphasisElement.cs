@@ -17,7 +17,7 @@ namespace MyLib.File.HTMLFile.HTMLElement
         //------------------------------------------------------------
         public override HTMLElement getElementType()
         {
-            return HTMLElement.Image;
+            return HTMLElement.Emphasis;
         }
         //------------------------------------------------------------
         public override string EscapeValue()

@@ -15,7 +15,7 @@ namespace MyLib.File.HTMLFile.HTMLElement
         //------------------------------------------------------------
         public override HTMLElement getElementType()
         {
-            return HTMLElement.Strong;
+            return HTMLElement.LineThrough;
         }
         //------------------------------------------------------------
         public override string EscapeValue()

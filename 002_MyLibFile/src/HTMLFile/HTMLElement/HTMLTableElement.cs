@@ -19,6 +19,8 @@ namespace MyLib.File.HTMLFile.HTMLElement
         public HTMLTableElement()
         :base() 
         {
+            TableWidth = "";
+            TableAlign = "";
             Titles = new List<string>();
             ColumnDefs = new List<GeneralStructure>();
             Cells = new List<List<GeneralStructure>>();
@@ -26,7 +28,7 @@ namespace MyLib.File.HTMLFile.HTMLElement
 
         //------------------------------------------------------------
         public HTMLTableElement(string value) 
-        :base() 
+        :this() 
         {
             Value = value;
         }

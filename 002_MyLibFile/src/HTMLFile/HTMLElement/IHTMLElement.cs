@@ -16,6 +16,8 @@ namespace MyLib.File.HTMLFile.HTMLElement
             Strong,
             Table,
             Div,
+            Emphasis,
+            LineThrough,
         }
         public string Value { get; set; }
 

@@ -1,6 +1,6 @@
 /*
- * Collects consecutive quoted lines into one block and stores each line without its first
- * character; GetValue joins them with Environment.NewLine.
+ * Collects consecutive quoted lines into one block and stores each line without its quote
+ * mark; GetValue joins them with Environment.NewLine.
  */
 using System;
 using System.Collections.Generic;
@@ -44,9 +44,9 @@ namespace MyLib.File.MDFile.MDElement
         /// <returns></returns>
         public override bool CanParse(FileOperator file)
         {
-            // The class [> ] accepts '>' or a space as the first character, and data is everything
-            // after that single character, so "> hi" gives " hi" with its leading space.
-            string pattern = @"^[> ](?<{0}>.*)";
+            // The line must start with '>', and one space after it is part of the mark, so "> hi"
+            // gives "hi".
+            string pattern = @"^> ?(?<{0}>.*)";
             pattern = pattern.Replace( "{0}", GroupKey.Data );
             return IsMatch( pattern, file.BufData );
         }

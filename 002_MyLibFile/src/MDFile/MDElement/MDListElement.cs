@@ -89,12 +89,11 @@ namespace MyLib.File.MDFile.MDElement
             public const string RootUnorderedList = @"^\*[ ](?<value>.*)";
             public const string RootOrderedList   = @"^[0-9]\. (?<value>.*)";
             /// <summary>
-            /// These patterns are not anchored, and indent is the run of spaces just before the
-            /// marker. The '.' after the digits is a regex wildcard, so "2) x" also counts as an
-            /// ordered item.
+            /// These patterns are anchored, and indent is the run of spaces before the marker at
+            /// the start of the line.
             /// </summary>
-            public const string UnorderedList = @"(?<indent>[ ]*)\*[ ](?<value>.*)";
-            public const string OrderedList   = @"(?<indent>[ ]*)[0-9]+.[ ](?<value>.*)";
+            public const string UnorderedList = @"^(?<indent>[ ]*)\*[ ](?<value>.*)";
+            public const string OrderedList   = @"^(?<indent>[ ]*)[0-9]+\.[ ](?<value>.*)";
         }
 
 
@@ -251,12 +250,11 @@ namespace MyLib.File.MDFile.MDElement
 
                 // 現在のノードより大きい＝１～複数の親兄弟
                 else if(node.Level > item.Level) {
-                    // The loop climbs one parent per level number between the two nodes. Trace: "*
-                    // a" (0), "    * b" (1), "        * c" (2), then "* d" (0). From c the loop
+                    // The loop climbs parents until it reaches a node no deeper than the item. Trace:
+                    // "* a" (0), "    * b" (1), "        * c" (2), then "* d" (0). From c the loop
                     // moves to b and then to a; since a has level 0, d joins _items beside a,
                     // giving [a, d] with b under a and c under b.
-                    int idx = node.Level;
-                    for(var i = idx; item.Level < i; i--) {
+                    while(item.Level < node.Level) {
                        node = node.Parent;
                     }
                     item.Parent = node.Parent;

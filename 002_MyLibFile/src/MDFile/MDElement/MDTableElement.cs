@@ -199,6 +199,7 @@ namespace MyLib.File.MDFile.MDElement
                 Cells.Add(columnDef);
 
             }
+            this.Rows = Cells.Count;
 
             return this;
         }
