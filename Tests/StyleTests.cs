@@ -4,6 +4,7 @@
  */
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using MyLib.Data;
 using MyLib.WF.Component;
@@ -118,6 +119,21 @@ namespace Tests
             }
             Assert.Empty(new CssGroupItemTable().GetCssList(id));
             Assert.Empty(ViewerTests.Query("select css_group_name from css_group where css_group_id=" + id));
+        }
+
+        [Fact]
+        public void GridFindsAndSerializesItsRowsWithTheNewRowLeftOut()
+        {
+            using (Form form = new Form())
+            {
+                DataGridViewEx grid = new DataGridViewEx();
+                grid.Columns.Add("a", "a");
+                form.Controls.Add(grid);
+                form.Show();
+                grid.NewRow().SetValues("x");
+                Assert.Null(grid.FindRow(0, "y"));
+                Assert.Equal("x", grid.GetSerializeValue().Single().Single());
+            }
         }
     }
 }

@@ -92,6 +92,11 @@ namespace Tests
 
                 Click(form, "cDisplay_Zoom_Plus");
                 Assert.Equal("zoom : 110%", TestUtil.Field<ToolStripItem>(form, "cZoomRate").Text);
+                for (int i = 0; i < 11; i++)
+                {
+                    Click(form, "cDisplay_Zoom_Plus");
+                }
+                Assert.Equal("zoom : 500%", TestUtil.Field<ToolStripItem>(form, "cZoomRate").Text);
 
                 File.WriteAllText(note, "# Changed\n");
                 File.SetLastWriteTime(note, DateTime.Now.AddMinutes(1));

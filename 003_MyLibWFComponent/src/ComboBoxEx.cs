@@ -82,6 +82,17 @@ namespace MyLib.WF.Component
                 ComboBoxItem item = (ComboBoxItem)Items[ii];
                 if (key == item.Key)
                 {
+                    // The stored selection follows the removal: it moves up when an earlier item
+                    // goes, and is cleared when the selected item goes.
+                    if (ii < OldIndex)
+                    {
+                        OldIndex--;
+                    }
+                    else if (ii == OldIndex)
+                    {
+                        OldIndex = -1;
+                        OldValue = "";
+                    }
                     Items.RemoveAt(ii);
                     return;
                 }

@@ -30,11 +30,11 @@ namespace MyLib.WF.Component
         public DataGridViewRowEx FindRow(int col, string data)
         {
             DataGridViewRowEx ret = null;
-            // Returns the first row whose cell text equals data; a cell whose Value is null throws
-            // instead of being skipped.
+            // Returns the first row whose cell text equals data; a cell whose Value is null, such
+            // as one in the new row, is skipped.
             for(int ii=0 ; ii< this.RowCount ; ii++)
             {
-                if(data.Equals(this[col, ii].Value.ToString()))
+                if(data.Equals(this[col, ii].Value?.ToString()))
                 {
                     ret = (DataGridViewRowEx)this.Rows[ii];
                     break;
@@ -83,9 +83,14 @@ namespace MyLib.WF.Component
         public List<List<string>> GetSerializeValue()
         {
             List<List<string>> ret = new List<List<string>>();
-            // Produces one list of cell text per row, in column order; any null cell throws.
+            // Produces one list of cell text per row, in column order, leaving out the new row;
+            // any other null cell throws.
             for (int ii = 0; ii < RowCount; ii++)
             {
+                if (Rows[ii].IsNewRow)
+                {
+                    continue;
+                }
                 List<string> row = new List<string>();
                 for (int jj = 0; jj < ColumnCount; jj++)
                 {

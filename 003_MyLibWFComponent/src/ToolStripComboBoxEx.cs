@@ -76,6 +76,17 @@ namespace MyLib.WF.Component
                 {
                     // Only the first item with a matching key is removed; string-keyed items have
                     // Key 0.
+                    // The stored selection follows the removal: it moves up when an earlier item
+                    // goes, and is cleared when the selected item goes.
+                    if (ii < OldIndex)
+                    {
+                        OldIndex--;
+                    }
+                    else if (ii == OldIndex)
+                    {
+                        OldIndex = -1;
+                        OldValue = "";
+                    }
                     Items.RemoveAt(ii);
                     break;
                 }
@@ -115,8 +126,7 @@ namespace MyLib.WF.Component
         public int GetSelectedKey()
         {
             int key = -1;
-            // The count check guards only the empty case; if items are removed while the list is
-            // not empty, OldIndex can still point past the end.
+            // RemoveItem keeps OldIndex inside the list, and the count check guards the empty case.
             if (0 <= OldIndex && 0 < Items.Count)
             {
                 ComboBoxItem item = (ComboBoxItem)Items[OldIndex];

@@ -11,7 +11,7 @@ namespace MyLib.WF.Component
     {
         private delegate void Func(string val);
 
-        private static WaitDialog _wailDialog = null;
+        private static volatile WaitDialog _wailDialog = null;
 
 
         /// <summary>
@@ -31,11 +31,11 @@ namespace MyLib.WF.Component
             // its own message loop and does not block the caller.
             Action showWaitDialog = ShowWaitDialogProc;
             IAsyncResult result = showWaitDialog.BeginInvoke(null, null);
-            // Busy-waits until the worker thread has assigned the instance, so a Close or
-            // SetMessage call right after this one finds the dialog.
+            // Busy-waits until the worker thread has assigned the instance and created its handle,
+            // so a Close or SetMessage call right after this one reaches the shown dialog.
             while (true)
             {
-                if (null != _wailDialog)
+                if (!IsInvalid() && _wailDialog.IsHandleCreated)
                 {
                     break;
                 }

@@ -28,7 +28,7 @@ namespace MyLib.WF.Component
             /// ズーム設定値
             /// </summary>
             public readonly static int[] Rate = new int[] 
-            { 25,33,50,67,75,80,90,100,110,110,125,150,175,200,250,300,400,500 };
+            { 25,33,50,67,75,80,90,100,110,125,150,175,200,250,300,400,500 };
         }
 
         /// <summary>
@@ -148,8 +148,7 @@ namespace MyLib.WF.Component
         /// </summary>
         public void SetZoomPlus()
         {
-            // The value is not clamped here; SetZoom clamps it. If there is no document yet, the
-            // unclamped value is kept.
+            // The value is not clamped here; SetZoom clamps it.
             int zoom = this.Zoom + 1;
             this.Zoom = zoom;
             SetZoom(zoom);
@@ -202,10 +201,6 @@ namespace MyLib.WF.Component
         /// </summary>
         private void SetZoom(int zoom)
         {
-            if (null == Document)
-            {//表示直後ではzoomをセットしない。
-                return;
-            }
             this.Zoom = zoom;
             // Clamps to the table bounds: below 0 gives 25%, past the end gives 500%.
             if (Zoom < 0)
@@ -215,6 +210,10 @@ namespace MyLib.WF.Component
             else if (ZoomStyle.Rate.Length <= Zoom)
             {
                 Zoom = ZoomStyle.Rate.Length - 1;
+            }
+            if (null == Document)
+            {//表示直後ではzoomをセットしない。
+                return;
             }
             try
             {
