@@ -3,6 +3,7 @@
  * groups from their dialog to the head file and the page.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -63,6 +64,7 @@ namespace Tests
             string b = TestUtil.Write(dir, "b.css", "");
             string group = "g" + Guid.NewGuid().ToString("N");
             int id;
+            MMVDatabase.GetInstance().ExecuteNonQuery("delete from css_group");
             using (CssGroup form = new CssGroup())
             {
                 form.Show();
@@ -73,16 +75,24 @@ namespace Tests
                 TestUtil.Call(form, "cAddCssGroup_Click", form, EventArgs.Empty);
                 Assert.Equal(group, TestUtil.Field<ComboBoxEx>(form, "cCssGroupList").Text);
                 Assert.True(TestUtil.Field<Button>(form, "cAddCss").Enabled);
+                Assert.True(TestUtil.Field<Button>(form, "cDeleteCssGroup").Enabled);
                 name.Text = "";
                 Assert.False(add.Enabled);
 
                 Assert.False((bool)TestUtil.Call(form, "CssEdit_FilesDragEnter", form, ViewerTests.Drop(TestUtil.Write(dir, "c.txt", ""))));
                 Assert.True((bool)TestUtil.Call(form, "CssEdit_FilesDragEnter", form, ViewerTests.Drop(Path.Combine(dir, "c.txt"), a)));
-                TestUtil.Call(form, "CssEdit_FilesDragDrop", form, ViewerTests.Drop(a, b, a, TestUtil.Write(dir, "c.css", "")));
+                TestUtil.Call(form, "CssEdit_FilesDragDrop", form, ViewerTests.Drop(a, b, a, TestUtil.Write(dir, "c.css", ""), dir, Path.Combine(dir, "c.txt")));
                 DataGridViewEx grid = TestUtil.Field<DataGridViewEx>(form, "cCssList");
                 TestUtil.Call(form, "cCssList_CellContentClick", grid, new DataGridViewCellEventArgs(5, 2));
                 TestUtil.Call(form, "cCssList_CellContentClick", grid, new DataGridViewCellEventArgs(3, 1));
                 grid[0, 1].Value = false;
+                MMVDatabase.GetInstance().ExecuteNonQuery("alter table css_group_item rename to kept");
+                using (TestUtil.CloseMessageBoxes(new List<Form>()))
+                {
+                    TestUtil.Field<Button>(form, "cSave").PerformClick();
+                }
+                MMVDatabase.GetInstance().ExecuteNonQuery("alter table kept rename to css_group_item");
+                Assert.Equal(DialogResult.None, form.DialogResult);
                 TestUtil.Call(form, "cSave_Click", form, EventArgs.Empty);
                 id = form.SelectedCssGroupId;
 
@@ -93,6 +103,15 @@ namespace Tests
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
             Assert.Equal(new[] { b, a }, new CssGroupItemTable().GetCssList(id));
+            using (CssGroupTable table = new CssGroupTable())
+            {
+                table.OpenDatabase();
+                table.CssGroupName = group;
+                table.Created = table.Modified = "20260101000000";
+                Assert.True(table.Insert());
+                Assert.NotEqual(id, table.CssGroupId);
+                table.DeleteByCssGroupId();
+            }
             Assert.Equal(new[] { "1", "2" }, ViewerTests.Query("select cast(use as text) from css_group_item where css_group_id=" + id + " order by priority"));
 
             string note = TestUtil.Write(dir, "n.md", "# N\n");
@@ -115,7 +134,10 @@ namespace Tests
             {
                 form.Show();
                 TestUtil.Field<ComboBoxEx>(form, "cCssGroupList").SelectedByKey(id);
-                TestUtil.Call(form, "cDeleteCssGroup_Click", form, EventArgs.Empty);
+                TestUtil.Field<Button>(form, "cDeleteCssGroup").PerformClick();
+                Assert.Equal(DialogResult.None, form.DialogResult);
+                TestUtil.Call(form, "cClose_Click", form, EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
             }
             Assert.Empty(new CssGroupItemTable().GetCssList(id));
             Assert.Empty(ViewerTests.Query("select css_group_name from css_group where css_group_id=" + id));

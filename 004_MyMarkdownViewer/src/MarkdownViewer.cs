@@ -313,8 +313,18 @@ namespace MyMarkdownViewer
         private void cFile_OpenRecent_Click(object sender, EventArgs e)
         {
             this._isMMV = false;
-            // The menu item's Tag holds the full path stored when the recent menu was built.
-            FileUtil info = FileUtil.Create(((ToolStripMenuItem)sender).Tag.ToString());
+            // The menu item's Tag holds the full path stored when the recent menu was built. A
+            // path gone since then opens nothing.
+            FileUtil info;
+            try
+            {
+                info = FileUtil.Create(((ToolStripMenuItem)sender).Tag.ToString());
+            }
+            catch (MyLib.UserException.FileNotFoundException ex)
+            {
+                LogUtil.Critical(ex);
+                return;
+            }
 
             if (info.IsDirectory)
             {
@@ -638,10 +648,6 @@ namespace MyMarkdownViewer
         /// <param name="cacheFile">キャッシュファイル</param>
         private void OnPreparedMDFile(bool result, FileOperator mdFile, FileOperator cacheFile)
         {
-            // Set before the result is checked, so even a failed conversion changes the file whose
-            // name or path later becomes the window title.
-            this._source = mdFile;
-
             if (false == result)
             {
                 Console.WriteLine("fail to convert");
@@ -663,8 +669,10 @@ namespace MyMarkdownViewer
             }
             else
             {
-                // The current files are replaced only on success, so a failed conversion leaves
-                // Reload and Open Editor pointing at the previous note.
+                // The current files and the file whose name or path becomes the window title are
+                // replaced only on success, so a failed conversion leaves Reload, Open Editor and
+                // the title with the previous note.
+                this._source = mdFile;
                 this._currentMdFile = mdFile;
                 this._currentCacheFile = cacheFile;
 

@@ -137,10 +137,10 @@ namespace MyMarkdownViewer.Data
                 // 登録したidを取得
                 sql.Clear();
                 sql.AppendSQL("SELECT css_group_id FROM css_group");
-                // Lookup by name: if several groups share the name, the first row returned is
-                // used, which may not be the one just inserted. The table has no unique constraint
-                // on the name.
+                // Lookup by name: if several groups share the name, the newest id is used, which
+                // is the one just inserted. The table has no unique constraint on the name.
                 sql.AppendSQL("WHERE css_group_name=?");
+                sql.AppendSQL("ORDER BY css_group_id DESC");
 
                 stmt.ClearBind();
                 stmt.Bind(CssGroupName);

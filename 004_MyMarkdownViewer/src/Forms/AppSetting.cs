@@ -110,9 +110,10 @@ namespace MyMarkdownViewer.Forms
                 catch (Exception ex)
                 {
                     // If any step throws, the exception is logged and RollbackTrans is called
-                    // before the using block disposes the table.
+                    // before the using block disposes the table, and the button stays enabled.
                     LogUtil.Critical(ex);
                     table.RollbackTrans();
+                    return;
                 }
             }
 
@@ -130,15 +131,23 @@ namespace MyMarkdownViewer.Forms
         {
             using (ExpandDataTable table = new ExpandDataTable())
             {
-                // Follows the same steps as the cache delete, but with no try/catch, so an
-                // exception here propagates to the caller.
-                table.OpenDatabase();
-                table.BeginTrans();
-                table.DeleteAll();
-                table.CommitTrans();
+                // Follows the same steps as the cache delete, and handles a failure in the same way.
+                try
+                {
+                    table.OpenDatabase();
+                    table.BeginTrans();
+                    table.DeleteAll();
+                    table.CommitTrans();
 
-                DirectoryOperator dir = new DirectoryOperator(PathInfo.ExpandDir);
-                dir.Delete();
+                    DirectoryOperator dir = new DirectoryOperator(PathInfo.ExpandDir);
+                    dir.Delete();
+                }
+                catch (Exception ex)
+                {
+                    LogUtil.Critical(ex);
+                    table.RollbackTrans();
+                    return;
+                }
             }
 
             this.cCacheExpand.Enabled = false;

@@ -158,7 +158,6 @@ namespace MyMarkdownViewer.Forms {
             // 
             // cDeleteCssGroup
             // 
-            this.cDeleteCssGroup.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.cDeleteCssGroup.Location = new System.Drawing.Point(169, 51);
             this.cDeleteCssGroup.Name = "cDeleteCssGroup";
             this.cDeleteCssGroup.Size = new System.Drawing.Size(75, 23);

@@ -21,8 +21,8 @@ namespace MyMarkdownViewer.Forms {
         /// </summary>
         bool _isLoad = false;
         /// <summary>
-        /// Becomes true once a style file has been opened in an external editor, so Close can
-        /// report OK and the caller reloads even without a Save.
+        /// Becomes true once a style file has been opened in an external editor or a group has
+        /// been deleted, so Close can report OK and the caller reloads even without a Save.
         /// </summary>
         bool _editCss = false;
 
@@ -61,13 +61,15 @@ namespace MyMarkdownViewer.Forms {
         }
 
         /// <summary>
-        /// Every dropped path is added, including folders or other extensions that sit beside a
-        /// .css file, because the filter above only checks that one file qualifies.
+        /// Only the dropped files whose extension equals "css" are added; folders and other
+        /// files that sit beside them are skipped, as in the filter above.
         /// </summary>
         void CssEdit_FilesDragDrop(object sender, DragEventArgsEx args) {
             var filePaths = args.Files;
 
             foreach(var filePath in filePaths) {
+                var fileName = FileUtil.Create(filePath);
+                if(fileName.IsDirectory || !fileName.Extension.Equals("css")) { continue; }
                 AddRow(filePath);
             }
         }
@@ -92,7 +94,7 @@ namespace MyMarkdownViewer.Forms {
 
         /// <summary>
         /// Save runs before the id is read, and the button's DialogResult of OK then closes the
-        /// dialog so the caller can pick up the id.
+        /// dialog so the caller can pick up the id; a failed Save keeps the dialog open.
         /// </summary>
         void cSave_Click(object sender, EventArgs e) {
             Save();
@@ -198,6 +200,7 @@ namespace MyMarkdownViewer.Forms {
         void ShowCssList() {
             AllowDrop = true;
             cAddCss.Enabled = true;
+            cDeleteCssGroup.Enabled = true;
             cSave.Enabled = true;
             cCssList.RowCount = 0;
             using(var table = new CssGroupItemTable()) {
@@ -255,12 +258,14 @@ namespace MyMarkdownViewer.Forms {
                                 if(!cssGroupTable.Update()) {
                                     ShowErrorDialog("fail to save(update fail).");
                                     // Returning leaves the transaction without a commit.
+                                    DialogResult = DialogResult.None;
                                     return;
                                 }
                             }
                         }
                         if(!cssGroupItemTable.DeleteByCssGroupId()) {
                             ShowErrorDialog("fail to save(delete fail).");
+                            DialogResult = DialogResult.None;
                             return;
                         }
 
@@ -278,6 +283,7 @@ namespace MyMarkdownViewer.Forms {
                             cssGroupItemTable.Modified = date;
                             if(!cssGroupItemTable.Insert()) {
                                 ShowErrorDialog("fail to save(isnert fail).");
+                                DialogResult = DialogResult.None;
                                 return;
                             }
                         }
@@ -285,6 +291,7 @@ namespace MyMarkdownViewer.Forms {
                     } catch(Exception err) {
                         LogUtil.Critical(err);
                         cssGroupTable.RollbackTrans();
+                        DialogResult = DialogResult.None;
                     }
                 }
             }
@@ -374,6 +381,7 @@ namespace MyMarkdownViewer.Forms {
                     LogUtil.Critical(err);
                     cssGroupTable.RollbackTrans();
                     ShowErrorDialog("fail to add css group");
+                    return false;
                 }
             }
             return true;
@@ -413,6 +421,7 @@ namespace MyMarkdownViewer.Forms {
                         cSave.Enabled = false;
                         cCssList.RowCount = 0;
                         cssGroupTable.CommitTrans();
+                        _editCss = true;
                     } catch(Exception err) {
                         LogUtil.Critical(err);
                         cssGroupTable.RollbackTrans();

@@ -68,7 +68,19 @@ namespace MyMarkdownViewer.Util
         {
             _completeCallback = callback;
 
-            Task.Run(() => convertTo( sourceFile, destFile ) );
+            // A conversion that throws is reported to the callback as a failure.
+            Task.Run(() =>
+            {
+                try
+                {
+                    convertTo( sourceFile, destFile );
+                }
+                catch ( Exception e )
+                {
+                    MyLib.Util.LogUtil.Critical( e );
+                    callback( false );
+                }
+            } );
         }
 
         private bool convertTo( string sourceFile, string destFile )
