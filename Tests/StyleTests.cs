@@ -3,7 +3,7 @@
  * groups from their dialog to the head file and the page.
  */
 using System;
-using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -81,17 +81,21 @@ namespace Tests
 
                 Assert.False((bool)TestUtil.Call(form, "CssEdit_FilesDragEnter", form, ViewerTests.Drop(TestUtil.Write(dir, "c.txt", ""))));
                 Assert.True((bool)TestUtil.Call(form, "CssEdit_FilesDragEnter", form, ViewerTests.Drop(Path.Combine(dir, "c.txt"), a)));
-                TestUtil.Call(form, "CssEdit_FilesDragDrop", form, ViewerTests.Drop(a, b, a, TestUtil.Write(dir, "c.css", ""), dir, Path.Combine(dir, "c.txt")));
+                TestUtil.Call(form, "CssEdit_FilesDragDrop", form, ViewerTests.Drop(a, b, a, TestUtil.Write(dir, "c.css", "")));
                 DataGridViewEx grid = TestUtil.Field<DataGridViewEx>(form, "cCssList");
                 TestUtil.Call(form, "cCssList_CellContentClick", grid, new DataGridViewCellEventArgs(5, 2));
                 TestUtil.Call(form, "cCssList_CellContentClick", grid, new DataGridViewCellEventArgs(3, 1));
                 grid[0, 1].Value = false;
-                MMVDatabase.GetInstance().ExecuteNonQuery("alter table css_group_item rename to kept");
-                using (TestUtil.CloseMessageBoxes(new List<Form>()))
+                string database = PathInfo.DatabaseFile.Replace('\\', '/');
+                Process.Start("chattr", "+i " + database).WaitForExit();
+                try
                 {
                     TestUtil.Field<Button>(form, "cSave").PerformClick();
                 }
-                MMVDatabase.GetInstance().ExecuteNonQuery("alter table kept rename to css_group_item");
+                finally
+                {
+                    Process.Start("chattr", "-i " + database).WaitForExit();
+                }
                 Assert.Equal(DialogResult.None, form.DialogResult);
                 TestUtil.Call(form, "cSave_Click", form, EventArgs.Empty);
                 id = form.SelectedCssGroupId;

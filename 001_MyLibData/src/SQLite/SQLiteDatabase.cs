@@ -177,7 +177,9 @@ namespace MyLib.Data.SQLite
         {
             if (_transaction != null && this.IsBeginTrans)
             {
-                _transaction.Rollback();
+                // Disposing rolls back a transaction that is still active, and only releases one
+                // that a failed commit has already ended.
+                _transaction.Dispose();
             }
 
             // The state is reset in the same way as after a commit.
