@@ -3,10 +3,8 @@
  * members, since the tests drive the same handlers that the program's controls call.
  */
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Windows.Forms;
 using MyMarkdownViewer.Util;
 using Xunit;
 
@@ -47,29 +45,6 @@ namespace Tests
         public static object Call(object owner, string name, params object[] args)
         {
             return owner.GetType().GetMethod(name, Private).Invoke(owner, args);
-        }
-
-        /// <summary>
-        /// Until disposed, closes each message box that the program shows on this thread, as its
-        /// user would, and counts it in closed.
-        /// </summary>
-        public static Timer CloseMessageBoxes(List<Form> closed)
-        {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        closed.Add(form);
-                        form.Close();
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            return timer;
         }
     }
 }

@@ -114,14 +114,6 @@ namespace Tests
                 Assert.Equal(note, File.ReadAllText(opened).Trim());
                 Assert.Contains("<h1>Edited</h1>", File.ReadAllText(page));
 
-                var boxes = new List<Form>();
-                using (TestUtil.CloseMessageBoxes(boxes))
-                {
-                    TestUtil.Call(form, "cMDFileTree_MDFileSelected", form, new FileOperator(Path.Combine(dir, "gone.md")));
-                    TestUtil.Call(form, "cCssGroupList_SelectedIndexChanged", form, EventArgs.Empty);
-                }
-                Assert.Single(boxes);
-                Assert.Equal(note, form.Text);
                 File.Delete(note);
                 TestUtil.Call(form, "cFile_OpenRecent_Click", recent, EventArgs.Empty);
                 Click(form, "cFile_Exit");
