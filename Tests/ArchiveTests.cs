@@ -146,16 +146,8 @@ namespace Tests
                 Assert.True(cache.Enabled && expand.Enabled);
 
                 TestUtil.Call(form, "cCacheDelete_Click", form, EventArgs.Empty);
-                string locked = TestUtil.Write(PathInfo.ExpandDir, "locked", "").Replace('\\', '/');
-                System.Diagnostics.Process.Start("chattr", "+i " + locked).WaitForExit();
-                try
-                {
-                    TestUtil.Call(form, "cCacheExpand_Click", form, EventArgs.Empty);
-                }
-                finally
-                {
-                    System.Diagnostics.Process.Start("chattr", "-i " + locked).WaitForExit();
-                }
+                TestUtil.WhileLocked(TestUtil.Write(PathInfo.ExpandDir, "locked", ""),
+                                     () => TestUtil.Call(form, "cCacheExpand_Click", form, EventArgs.Empty));
                 Assert.True(expand.Enabled);
                 TestUtil.Call(form, "cCacheExpand_Click", form, EventArgs.Empty);
                 Assert.False(cache.Enabled || expand.Enabled);

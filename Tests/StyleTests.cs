@@ -3,7 +3,6 @@
  * groups from their dialog to the head file and the page.
  */
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -86,16 +85,7 @@ namespace Tests
                 TestUtil.Call(form, "cCssList_CellContentClick", grid, new DataGridViewCellEventArgs(5, 2));
                 TestUtil.Call(form, "cCssList_CellContentClick", grid, new DataGridViewCellEventArgs(3, 1));
                 grid[0, 1].Value = false;
-                string database = PathInfo.DatabaseFile.Replace('\\', '/');
-                Process.Start("chattr", "+i " + database).WaitForExit();
-                try
-                {
-                    TestUtil.Field<Button>(form, "cSave").PerformClick();
-                }
-                finally
-                {
-                    Process.Start("chattr", "-i " + database).WaitForExit();
-                }
+                TestUtil.WhileLocked(PathInfo.DatabaseFile, () => TestUtil.Field<Button>(form, "cSave").PerformClick());
                 Assert.Equal(DialogResult.None, form.DialogResult);
                 TestUtil.Call(form, "cSave_Click", form, EventArgs.Empty);
                 id = form.SelectedCssGroupId;

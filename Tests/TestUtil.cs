@@ -3,6 +3,7 @@
  * members, since the tests drive the same handlers that the program's controls call.
  */
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using MyMarkdownViewer.Util;
@@ -45,6 +46,23 @@ namespace Tests
         public static object Call(object owner, string name, params object[] args)
         {
             return owner.GetType().GetMethod(name, Private).Invoke(owner, args);
+        }
+
+        /// <summary>
+        /// Runs action while the file cannot be written or deleted, as a file locked on Windows.
+        /// </summary>
+        public static void WhileLocked(string path, Action action)
+        {
+            string file = path.Replace('\\', '/');
+            Process.Start("chattr", "+i " + file).WaitForExit();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Process.Start("chattr", "-i " + file).WaitForExit();
+            }
         }
     }
 }
