@@ -80,7 +80,7 @@ namespace MyLib.WF.Component
         /// <summary>
         /// ドラッグ&ドロップのドロップ
         /// </summary>
-        private void FormExr_DragDrop(object sender, DragEventArgs e)
+        private void FormEx_DragDrop(object sender, DragEventArgs e)
         {
             DragEventArgsEx args = DragEventArgsEx.factory(e);
             // The drop is forwarded only when a FilesDragEnter handler is also attached, so a form
@@ -136,7 +136,7 @@ namespace MyLib.WF.Component
         private void initialize()
         {
             this.DragEnter += new DragEventHandler(FormEx_DragEnter);
-            this.DragDrop += new DragEventHandler(FormExr_DragDrop);
+            this.DragDrop += new DragEventHandler(FormEx_DragDrop);
         }
 
 

@@ -11,7 +11,7 @@ namespace MyLib.WF.Component
     {
         private delegate void Func(string val);
 
-        private static volatile WaitDialog _wailDialog = null;
+        private static volatile WaitDialog _waitDialog = null;
 
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace MyLib.WF.Component
             // so a Close or SetMessage call right after this one reaches the shown dialog.
             while (true)
             {
-                if (!IsInvalid() && _wailDialog.IsHandleCreated)
+                if (!IsInvalid() && _waitDialog.IsHandleCreated)
                 {
                     break;
                 }
@@ -52,15 +52,15 @@ namespace MyLib.WF.Component
             {
                 return;
             }
-            else if (_wailDialog.InvokeRequired)
+            else if (_waitDialog.InvokeRequired)
             {
                 // The call is marshalled to the thread that created the dialog; Invoke waits until
                 // the close has run.
-                _wailDialog.Invoke(new Action(CloseWaitDialog));
+                _waitDialog.Invoke(new Action(CloseWaitDialog));
             }
             else
             {
-                _wailDialog.Close();
+                _waitDialog.Close();
             }
         }
 
@@ -74,15 +74,15 @@ namespace MyLib.WF.Component
             {
                 return;
             }
-            else if (_wailDialog.InvokeRequired)
+            else if (_waitDialog.InvokeRequired)
             {
                 // Control updates must run on the dialog's own thread, so the call is re-entered
                 // there.
-                _wailDialog.Invoke(new Func(SetMessage),message);
+                _waitDialog.Invoke(new Func(SetMessage),message);
             }
             else
             {
-                _wailDialog.cMessage.Text = message;
+                _waitDialog.cMessage.Text = message;
             }
         }
 
@@ -92,7 +92,7 @@ namespace MyLib.WF.Component
         /// </summary>
         public static WaitDialog GetInstance()
         {
-            return _wailDialog;
+            return _waitDialog;
         }
 
 
@@ -104,10 +104,10 @@ namespace MyLib.WF.Component
             // A closed dialog is disposed, so a new instance is made for each open after a close.
             if (IsInvalid())
             {
-                _wailDialog = new WaitDialog();
+                _waitDialog = new WaitDialog();
             }
             // ShowDialog blocks this worker thread until the dialog is closed.
-            _wailDialog.ShowDialog();
+            _waitDialog.ShowDialog();
         }
 
         
@@ -117,7 +117,7 @@ namespace MyLib.WF.Component
         private static bool IsInvalid()
         {
             bool ret = false;
-            if (null == _wailDialog || _wailDialog.IsDisposed)
+            if (null == _waitDialog || _waitDialog.IsDisposed)
             {
                 ret = true;
             }

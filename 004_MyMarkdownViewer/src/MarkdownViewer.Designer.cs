@@ -209,7 +209,7 @@ namespace MyMarkdownViewer
             | System.Windows.Forms.Keys.Control)));
             this.cDisplay_Zoom_Plus.Size = new System.Drawing.Size(233, 22);
             this.cDisplay_Zoom_Plus.Text = "Zoom(+)";
-            this.cDisplay_Zoom_Plus.Click += new System.EventHandler(this.cDisplay_Zoo_Plus_Click);
+            this.cDisplay_Zoom_Plus.Click += new System.EventHandler(this.cDisplay_Zoom_Plus_Click);
             // 
             // cDisplay_Zoom_Minus
             // 
@@ -223,7 +223,7 @@ namespace MyMarkdownViewer
             | System.Windows.Forms.Keys.Control)));
             this.cDisplay_Zoom_Minus.Size = new System.Drawing.Size(233, 22);
             this.cDisplay_Zoom_Minus.Text = "Zoom(-)";
-            this.cDisplay_Zoom_Minus.Click += new System.EventHandler(this.cDisplay_Zoom_Minux_Click);
+            this.cDisplay_Zoom_Minus.Click += new System.EventHandler(this.cDisplay_Zoom_Minus_Click);
             // 
             // cDisplay_Zoom_Reset
             // 

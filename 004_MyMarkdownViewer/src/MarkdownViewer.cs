@@ -36,7 +36,7 @@ namespace MyMarkdownViewer
         private bool _isMMV = false;
         private FileOperator _currentMdFile = null;
         private FileOperator _currentCacheFile = null;
-        private DirectoryOperator _currentDirecoty = null;
+        private DirectoryOperator _currentDirectory = null;
         private MyLib.File.FileOperator _source = null;
         private bool _isLoad = false;
 
@@ -104,7 +104,7 @@ namespace MyMarkdownViewer
                 }
                 else if (info.Extension.Equals("md"))
                 {
-                    this.ConverToHtml((FileOperator)info);
+                    this.ConvertToHtml((FileOperator)info);
                     break;
                 }
                 else if (info.Extension.Equals("mmv"))
@@ -151,7 +151,7 @@ namespace MyMarkdownViewer
         /// <param name="file">選択されたファイル</param>
         private void cMDFileTree_MDFileSelected(object sender, FileOperator file)
         {
-            this.ConverToHtml(file);
+            this.ConvertToHtml(file);
         }
 
 
@@ -176,9 +176,9 @@ namespace MyMarkdownViewer
             bool result = true;
             try
             {
-                // Clearing the folder before opening makes ConverToHtml empty the tree for a
+                // Clearing the folder before opening makes ConvertToHtml empty the tree for a
                 // single dropped file.
-                this._currentDirecoty = null;
+                this._currentDirectory = null;
 
                 FileUtil info = FileUtil.Create(file);
 
@@ -188,7 +188,7 @@ namespace MyMarkdownViewer
                 }
                 else if (info.Extension.Equals("md"))
                 {
-                    this.ConverToHtml((FileOperator)info);
+                    this.ConvertToHtml((FileOperator)info);
                 }
                 else if (info.Extension.Equals("mmv"))
                 {
@@ -261,7 +261,7 @@ namespace MyMarkdownViewer
 
             if (DialogResult.OK == ofd.ShowDialog())
             {
-                this._currentDirecoty = null;
+                this._currentDirectory = null;
 
                 this._isMMV = false;
                 // Multiselect is on, but only FileName, which is the first selected file, is
@@ -273,7 +273,7 @@ namespace MyMarkdownViewer
                 }
                 else
                 {
-                    this.ConverToHtml(fo);
+                    this.ConvertToHtml(fo);
                 }
 
                 // 最近開いたファイル一覧に追加
@@ -332,7 +332,7 @@ namespace MyMarkdownViewer
             }
             else if (info.Extension.Equals("md"))
             {
-                this.ConverToHtml((FileOperator)info);
+                this.ConvertToHtml((FileOperator)info);
             }
             else if (info.Extension.Equals("mmv"))
             {
@@ -399,16 +399,16 @@ namespace MyMarkdownViewer
                 // viewer are picked up. The saved scroll position is meant to keep the reader's
                 // place after the reload.
                 this._currentMdFile.UpdateFileInfo();
-                this.ConverToHtml(this._currentMdFile);
+                this.ConvertToHtml(this._currentMdFile);
             }
         }
 
 
         private void cDisplay_ReloadDirectory_Click(object sender, EventArgs e)
         {
-            if(null != this._currentDirecoty)
+            if(null != this._currentDirectory)
             {
-                this.ShowMdList(this._currentDirecoty);
+                this.ShowMdList(this._currentDirectory);
             }
         }
 
@@ -436,14 +436,14 @@ namespace MyMarkdownViewer
         }
 
 
-        private void cDisplay_Zoo_Plus_Click(object sender, EventArgs e)
+        private void cDisplay_Zoom_Plus_Click(object sender, EventArgs e)
         {
             this.cViewer.SetZoomPlus();
             this.cZoomRate.Text = string.Format(Constant.ZoomFormat, this.cViewer.ZoomRate);
         }
 
 
-        private void cDisplay_Zoom_Minux_Click(object sender, EventArgs e)
+        private void cDisplay_Zoom_Minus_Click(object sender, EventArgs e)
         {
             this.cViewer.SetZoomMunus();
             this.cZoomRate.Text = string.Format(Constant.ZoomFormat, this.cViewer.ZoomRate);
@@ -465,7 +465,7 @@ namespace MyMarkdownViewer
                 // 現在表示しているものを再読み込みする
                 this.cViewer.SaveScrollTop();
                 this._currentMdFile.UpdateFileInfo();
-                this.ConverToHtml(this._currentMdFile);
+                this.ConvertToHtml(this._currentMdFile);
             }
             else
             {
@@ -922,7 +922,7 @@ namespace MyMarkdownViewer
             this.SetSidebarVisible(true, true);
 
             // カレントを更新
-            this._currentDirecoty = dir;
+            this._currentDirectory = dir;
 
             this.cMDFileTree.ShowList(dir);
         }
@@ -963,7 +963,7 @@ namespace MyMarkdownViewer
         /// マークダウンファイルをHTMLファイルに変換
         /// </summary>
         /// <param name="file">変換するマークダウンファイル</param>
-        private void ConverToHtml(FileOperator file)
+        private void ConvertToHtml(FileOperator file)
         {
             // 操作中はプログレスバー動かしておいて
             // 編集不用などにしておく
@@ -971,7 +971,7 @@ namespace MyMarkdownViewer
 
             // With no folder open the tree holds nothing relevant, so it is cleared. Inside a
             // folder the tree is kept so other notes stay selectable.
-            if(null == this._currentDirecoty)
+            if(null == this._currentDirectory)
             {
                 this.cMDFileTree.Nodes.Clear();
             }

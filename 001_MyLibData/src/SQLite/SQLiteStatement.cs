@@ -45,10 +45,10 @@ namespace MyLib.Data.SQLite
             /// <summary> コンストラクタ </summary>
             /// <param name="type">型</param>
             /// <param name="value">値</param>
-            public BindValue(BindType type, string Value)
+            public BindValue(BindType type, string value)
             {
                 this.Type = type;
-                this.Value = Value;
+                this.Value = value;
             }
 
             /// <summary> SQL記入 </summary>

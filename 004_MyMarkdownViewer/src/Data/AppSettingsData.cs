@@ -10,7 +10,7 @@ namespace MyMarkdownViewer.Data {
 
         static AppSettingsData _appSettingsData;
 
-        #region profille
+        #region profile
 
         public int MaxCacheCount { get; set; }
         public int MaxExpandCount { get; set; }

@@ -51,9 +51,9 @@ namespace MyMarkdownViewer.Forms {
             bool result = false;
 
             foreach(var file in args.Files) {
-                var fileName = FileUtil.Create(file);
-                if(fileName.IsDirectory) { continue; }
-                if(!fileName.Extension.Equals("css")) { continue; }
+                var info = FileUtil.Create(file);
+                if(info.IsDirectory) { continue; }
+                if(!info.Extension.Equals("css")) { continue; }
                 result = true;
                 break;
             }
@@ -68,8 +68,8 @@ namespace MyMarkdownViewer.Forms {
             var filePaths = args.Files;
 
             foreach(var filePath in filePaths) {
-                var fileName = FileUtil.Create(filePath);
-                if(fileName.IsDirectory || !fileName.Extension.Equals("css")) { continue; }
+                var info = FileUtil.Create(filePath);
+                if(info.IsDirectory || !info.Extension.Equals("css")) { continue; }
                 AddRow(filePath);
             }
         }
@@ -211,10 +211,10 @@ namespace MyMarkdownViewer.Forms {
                         var row = cCssList.NewRow();
                         row.SetValue(ColCount.Use, table.Use);
                         row.SetValue(ColCount.Created, table.Created);
-                        var fileName = new FileOperator(table.Source);
-                        row.SetValue(ColCount.DisplayName, fileName.Name);
-                        row.SetValue(ColCount.File, fileName.FilePath);
-                        row.SetToolTipText(ColCount.DisplayName, fileName.FilePath);
+                        var cssFile = new FileOperator(table.Source);
+                        row.SetValue(ColCount.DisplayName, cssFile.Name);
+                        row.SetValue(ColCount.File, cssFile.FilePath);
+                        row.SetToolTipText(ColCount.DisplayName, cssFile.FilePath);
                         row.SetValue(ColCount.Edit, ColValue.Edit);
                         row.SetValue(ColCount.Delete, ColValue.Delete);
                         row.SetValue(ColCount.Up, ColValue.Up);
@@ -307,10 +307,10 @@ namespace MyMarkdownViewer.Forms {
                 //filePath already exists in the list
                 return;
             }
-            var fileName = new FileOperator(filePath);
+            var cssFile = new FileOperator(filePath);
             row = cCssList.NewRow();
             row.SetValue(ColCount.Use, true);
-            row.SetValue(ColCount.DisplayName, fileName.Name);
+            row.SetValue(ColCount.DisplayName, cssFile.Name);
             row.SetValue(ColCount.Edit, ColValue.Edit);
             row.SetValue(ColCount.Down, ColValue.Down);
             row.SetValue(ColCount.Up, ColValue.Up);

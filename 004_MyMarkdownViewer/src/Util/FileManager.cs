@@ -91,7 +91,7 @@ namespace MyMarkdownViewer.Util
         {
             this._onPreparedHTMLFile = callback;
 
-            this.PrepareHTHMLFileTask(form, mdFile, cacheFile);
+            this.PrepareHTMLFileTask(form, mdFile, cacheFile);
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace MyMarkdownViewer.Util
         /// <param name="form"></param>
         /// <param name="mdFile"></param>
         /// <param name="cacheFile"></param>
-        private void PrepareHTHMLFileTask(FormEx form, FileOperator mdFile, FileOperator cacheFile)
+        private void PrepareHTMLFileTask(FormEx form, FileOperator mdFile, FileOperator cacheFile)
         {
             try
             {

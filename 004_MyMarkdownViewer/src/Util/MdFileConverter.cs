@@ -11,10 +11,10 @@ namespace MyMarkdownViewer.Util
 {
     public class MdFileConverter
     {
-        public delegate void onConvertCopmlete( bool result );
+        public delegate void onConvertComplete( bool result );
 
         #region 非同期処理用コールバック
-        private onConvertCopmlete _completeCallback = null;
+        private onConvertComplete _completeCallback = null;
         #endregion
 
         /// <summary>
@@ -26,10 +26,10 @@ namespace MyMarkdownViewer.Util
             public MyLib.File.MDFile.MDElement.IMDElement MDElement { get; set; }
 
 
-            public converMdToHtmlDelegate   MdToHtmlDelegate { get; set; }
-            public converInnerMdToHtmlDelegate InnerMdToHtmlDelegate { get; set; }
+            public convertMdToHtmlDelegate   MdToHtmlDelegate { get; set; }
+            public convertInnerMdToHtmlDelegate InnerMdToHtmlDelegate { get; set; }
 
-            public ElementPair(IMDElement mdElement, IHTMLElement htmlElement, converMdToHtmlDelegate convertDelegate )
+            public ElementPair(IMDElement mdElement, IHTMLElement htmlElement, convertMdToHtmlDelegate convertDelegate )
             {
                 MDElement           = mdElement;
                 HtmlElement           = htmlElement;
@@ -37,7 +37,7 @@ namespace MyMarkdownViewer.Util
                 InnerMdToHtmlDelegate = null;
             }
 
-            public ElementPair(IMDElement mdElement, IHTMLElement htmlElement, converInnerMdToHtmlDelegate convertDelegate)
+            public ElementPair(IMDElement mdElement, IHTMLElement htmlElement, convertInnerMdToHtmlDelegate convertDelegate)
             {
                 MDElement           = mdElement;
                 HtmlElement           = htmlElement;
@@ -52,8 +52,8 @@ namespace MyMarkdownViewer.Util
         /// <param name="mdElement"></param>
         /// <param name="htmlElement"></param>
         /// <param name="innerConverter"></param>
-        private delegate void converMdToHtmlDelegate(MyLib.File.FileOperator dest,MyLib.File.MDFile.MDElement.IMDElement mdElement, MyLib.File.HTMLFile.HTMLElement.IHTMLElement htmlElement,List<ElementPair> innerConverter);
-        private delegate string converInnerMdToHtmlDelegate(IMDElement mdElement, IHTMLElement htmlElement, string data);
+        private delegate void convertMdToHtmlDelegate(MyLib.File.FileOperator dest,MyLib.File.MDFile.MDElement.IMDElement mdElement, MyLib.File.HTMLFile.HTMLElement.IHTMLElement htmlElement,List<ElementPair> innerConverter);
+        private delegate string convertInnerMdToHtmlDelegate(IMDElement mdElement, IHTMLElement htmlElement, string data);
 
         public MdFileConverter()
         {
@@ -64,7 +64,7 @@ namespace MyMarkdownViewer.Util
             convertTo(sourceFile, destFile);
         }
 
-        public void convertAsynch(string sourceFile, string destFile, onConvertCopmlete callback )
+        public void convertAsynch(string sourceFile, string destFile, onConvertComplete callback )
         {
             _completeCallback = callback;
 
@@ -91,15 +91,15 @@ namespace MyMarkdownViewer.Util
             Dictionary<IMDElement.ItemType, ElementPair> converterTable = new Dictionary<IMDElement.ItemType, ElementPair>()
             {
                 { IMDElement.ItemType.ImageBlock,           new ElementPair( null, new HTMLImageElement(),             convertToImageBlock) },
-                { IMDElement.ItemType.Code,                 new ElementPair( null, new HTMLCodeElement(),              converToCode ) },
-                { IMDElement.ItemType.Header,               new ElementPair( null, new HTMLHeaderElement(),            converToHeader ) },
+                { IMDElement.ItemType.Code,                 new ElementPair( null, new HTMLCodeElement(),              convertToCode ) },
+                { IMDElement.ItemType.Header,               new ElementPair( null, new HTMLHeaderElement(),            convertToHeader ) },
                 { IMDElement.ItemType.Paragraph,            new ElementPair( null, new HTMLParagraphElement(),         convertToParagraph ) },
                 { IMDElement.ItemType.Break,                new ElementPair( null, new HTMLBreakElement(),             convertToBreak ) },
                 { IMDElement.ItemType.Table,                new ElementPair( null, new HTMLTableElement(),             convertToTable ) },
                 { IMDElement.ItemType.List,                 new ElementPair( null, new HTMLListElement(),              convertToList ) },
                 { IMDElement.ItemType.Blockquotes,          new ElementPair( null, new HTMLBlockquoteElement(),        convertToBlockquotes ) },
                 { IMDElement.ItemType.HorizontalRule,       new ElementPair( null, new HTMLHorizontalRuleElement(),    convertToHorizontalRule ) },
-                { IMDElement.ItemType.Empty,                new ElementPair( null, null,                               convertToEmtpy ) },
+                { IMDElement.ItemType.Empty,                new ElementPair( null, null,                               convertToEmpty ) },
             };
 
             List<ElementPair> innerConverterList = new List<ElementPair>()
@@ -175,7 +175,7 @@ namespace MyMarkdownViewer.Util
         /// <param name="mdElement"></param>
         /// <param name="htmlElement"></param>
         /// <param name="innerConverter"></param>
-        private void converToCode(FileOperator writer, MyLib.File.MDFile.MDElement.IMDElement mdElement, IHTMLElement htmlElement,List<ElementPair> innerConverter)
+        private void convertToCode(FileOperator writer, MyLib.File.MDFile.MDElement.IMDElement mdElement, IHTMLElement htmlElement,List<ElementPair> innerConverter)
         {
             writer.WriteLine( htmlElement.EscapeValue() );
         }
@@ -187,7 +187,7 @@ namespace MyMarkdownViewer.Util
         /// <param name="mdElement"></param>
         /// <param name="htmlElement"></param>
         /// <param name="innerConverter"></param>
-        private void converToHeader( FileOperator writer,IMDElement mdElement, IHTMLElement htmlElement,List<ElementPair> innerConverter )
+        private void convertToHeader( FileOperator writer,IMDElement mdElement, IHTMLElement htmlElement,List<ElementPair> innerConverter )
         {
             var header          = (HTMLHeaderElement)htmlElement;
             header.Level        = ((MDHeaderElement)mdElement).Level;
@@ -240,7 +240,7 @@ namespace MyMarkdownViewer.Util
         /// <param name="mdElement"></param>
         /// <param name="htmlElement"></param>
         /// <param name="innerConverter"></param>
-        private void convertToEmtpy(FileOperator writer,IMDElement mdElement, IHTMLElement htmlElement,List<ElementPair> innerConverter)
+        private void convertToEmpty(FileOperator writer,IMDElement mdElement, IHTMLElement htmlElement,List<ElementPair> innerConverter)
         {
             writer.WriteLine("");
         }

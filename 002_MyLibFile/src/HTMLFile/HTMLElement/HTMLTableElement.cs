@@ -111,23 +111,23 @@ namespace MyLib.File.HTMLFile.HTMLElement
             dataList.Add("\n");
 
             // テーブル列
-            foreach (var column in this.Cells)
+            foreach (var row in this.Cells)
             {
                 dataList.Add("<tr>");
 
-                foreach (var row in column)
+                foreach (var cell in row)
                 {
                     dataList.Add("<td");
-                    if (0 < row.RowSpan.Length)
+                    if (0 < cell.RowSpan.Length)
                     {
-                        dataList.Add(@" rowspan=""{0}"" ".Replace("{0}", encode(row.RowSpan)));
+                        dataList.Add(@" rowspan=""{0}"" ".Replace("{0}", encode(cell.RowSpan)));
                     }
-                    if (0 < row.ColSpan.Length)
+                    if (0 < cell.ColSpan.Length)
                     {
-                        dataList.Add(@" colspan=""{0}"" ".Replace("{0}", encode(row.ColSpan)));
+                        dataList.Add(@" colspan=""{0}"" ".Replace("{0}", encode(cell.ColSpan)));
                     }
                     dataList.Add(">");
-                    dataList.Add(encode(row.Value));
+                    dataList.Add(encode(cell.Value));
                     dataList.Add("</td>");
                 }
 

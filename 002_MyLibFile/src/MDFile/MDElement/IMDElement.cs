@@ -368,12 +368,12 @@ namespace MyLib.File.MDFile.MDElement
         
 
         /// <summary>
-        /// iregex
+        /// regex
         /// </summary>
         protected Regex _regex = null;
 
         /// <summary>
-        /// mathc
+        /// match
         /// </summary>
         protected Match _match = null;
 

@@ -73,10 +73,10 @@ namespace MyLib.File.MDFile.MDElement
             /// <summary>
             /// 初期化
             /// </summary>
-            public ListItem(ListType type, string Value)
+            public ListItem(ListType type, string value)
             {
                 this.Type = type;
-                this.Value = Value;
+                this.Value = value;
             }
         }
 

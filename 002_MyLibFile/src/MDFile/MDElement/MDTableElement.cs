@@ -130,12 +130,12 @@ namespace MyLib.File.MDFile.MDElement
             if (0 < this.Titles.Count)
             {
                 string title = this.Titles[0];
-                var matche = _attrRegex.Match(title);
-                if (matche.Success)
+                var match = _attrRegex.Match(title);
+                if (match.Success)
                 {
-                    this.Titles[0] = matche.Groups["value"].Value;
+                    this.Titles[0] = match.Groups["value"].Value;
 
-                    var attrs = this.ParseAttrs(matche.Groups["attrs"].Value);
+                    var attrs = this.ParseAttrs(match.Groups["attrs"].Value);
 
                     if (attrs.ContainsKey("w"))
                     {
@@ -167,18 +167,18 @@ namespace MyLib.File.MDFile.MDElement
                 }
                 List<string> list = new List<string>(TrimId(file.BufData).Split('|'));
 
-                List<GeneralStructure> columnDef = new List<GeneralStructure>();
+                List<GeneralStructure> row = new List<GeneralStructure>();
 
                 foreach (var column in list)
                 {
-                    var matche = _attrRegex.Match(column);
+                    var match = _attrRegex.Match(column);
 
                     GeneralStructure cell = new GeneralStructure();
-                    if (matche.Success)
+                    if (match.Success)
                     {
-                        cell.Value = matche.Groups["value"].Value;
+                        cell.Value = match.Groups["value"].Value;
 
-                        var attrs = this.ParseAttrs(matche.Groups["attrs"].Value);
+                        var attrs = this.ParseAttrs(match.Groups["attrs"].Value);
 
                         if (attrs.ContainsKey("c"))
                         {
@@ -193,10 +193,10 @@ namespace MyLib.File.MDFile.MDElement
                     {
                         cell.Value = column;
                     }
-                    columnDef.Add(cell);
+                    row.Add(cell);
                 }
 
-                Cells.Add(columnDef);
+                Cells.Add(row);
 
             }
             this.Rows = Cells.Count;
@@ -223,11 +223,11 @@ namespace MyLib.File.MDFile.MDElement
 
             string value = def;
             string attrsString = "";
-            var matche = _attrRegex.Match(def);
-            if (matche.Success)
+            var match = _attrRegex.Match(def);
+            if (match.Success)
             {
-                value = matche.Groups["value"].Value;
-                attrsString = matche.Groups["attrs"].Value;
+                value = match.Groups["value"].Value;
+                attrsString = match.Groups["attrs"].Value;
             }
 
             if (!_columnAlignmentMapping.ContainsKey(value))
