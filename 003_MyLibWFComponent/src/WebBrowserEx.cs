@@ -149,9 +149,7 @@ namespace MyLib.WF.Component
         public void SetZoomPlus()
         {
             // The value is not clamped here; SetZoom clamps it.
-            int zoom = this.Zoom + 1;
-            this.Zoom = zoom;
-            SetZoom(zoom);
+            SetZoom(this.Zoom + 1);
         }
 
 
@@ -160,9 +158,7 @@ namespace MyLib.WF.Component
         /// </summary>
         public void SetZoomMunus()
         {
-            int zoom = this.Zoom - 1;
-            this.Zoom = zoom;
-            SetZoom(zoom);
+            SetZoom(this.Zoom - 1);
         }
 
 

@@ -161,8 +161,6 @@ namespace MyLib.Data.SQLite
         /// <returns>SQL</returns>
         public string GetBindSql()
         {
-            string sql = _sql;
-
             // バインドされた文字列を物理実行可能にする
             Regex regex = new Regex(@"\?");
 
@@ -171,9 +169,7 @@ namespace MyLib.Data.SQLite
             // b=?" with "x" and 5 bound gives "WHERE a='x' AND b=5". Placeholders with no value
             // left stay as ?, and extra values are ignored. A ? inside an inserted value is not
             // scanned again.
-            sql = regex.Replace(sql, match => index < _bindValues.Count ? _bindValues[index++].GetSQLValue() : match.Value);
-
-            return sql;
+            return regex.Replace(_sql, match => index < _bindValues.Count ? _bindValues[index++].GetSQLValue() : match.Value);
         }
         #endregion
         /// <summary>

@@ -230,7 +230,7 @@ namespace MyMarkdownViewer.Data
 
                     // The deleted html is collected so the caller can release whatever it refers
                     // to.
-                    deletedList.Add(record.GetString("cache") as string);
+                    deletedList.Add(record.GetString("cache"));
 
                     stmt.ClearBind();
                     stmt.Bind(record.GetInt("cache_id"));
@@ -304,14 +304,14 @@ namespace MyMarkdownViewer.Data
         {
             CacheId = _record.GetInt("cache_id");
             ExpandId = _record.GetInt("expand_id");
-            Source = _record.GetString("source") as string;
+            Source = _record.GetString("source");
             // Casts the stored integer back to FileType; a value not defined in the enum passes
             // through unchanged.
             Type = (CacheDataTable.FileType)_record.GetInt("type");
-            LastWriteTime = _record.GetString("last_write_time") as string;
-            Cache = _record.GetString("cache") as string;
-            Created = _record.GetString("created") as string;
-            Modified = _record.GetString("modified") as string;
+            LastWriteTime = _record.GetString("last_write_time");
+            Cache = _record.GetString("cache");
+            Created = _record.GetString("created");
+            Modified = _record.GetString("modified");
         }
         public CacheDataTable()
         {

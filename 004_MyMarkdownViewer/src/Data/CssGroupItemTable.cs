@@ -222,9 +222,9 @@ namespace MyMarkdownViewer.Data
             CssGroupId = GetInt("css_group_id");
             Priority = GetInt("priority");
             Use = GetBool("use");
-            Source = GetString("source") as string;
-            Created = GetString("created") as string;
-            Modified = GetString("modified") as string;
+            Source = GetString("source");
+            Created = GetString("created");
+            Modified = GetString("modified");
         }
 
         #endregion

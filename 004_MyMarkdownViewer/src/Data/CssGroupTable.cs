@@ -236,9 +236,9 @@ namespace MyMarkdownViewer.Data
         protected override void ReadData()
         {
             CssGroupId = GetInt("css_group_id");
-            CssGroupName = GetString("css_group_name") as string;
-            Created = GetString("created") as string;
-            Modified = GetString("modified") as string;
+            CssGroupName = GetString("css_group_name");
+            Created = GetString("created");
+            Modified = GetString("modified");
         }
         #endregion
     }

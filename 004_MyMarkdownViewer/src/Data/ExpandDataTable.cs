@@ -181,7 +181,7 @@ namespace MyMarkdownViewer.Data
 
                     // Returns the expand directories so the caller can delete the extracted
                     // folders.
-                    deletedList.Add(record.GetString("expand_dir") as string);
+                    deletedList.Add(record.GetString("expand_dir"));
 
                     stmt.ClearBind();
                     stmt.Bind(record.GetInt("expand_id"));
@@ -268,11 +268,11 @@ namespace MyMarkdownViewer.Data
         protected override void ReadData()
         {
             ExpandId = _record.GetInt("expand_id");
-            Source = _record.GetString("source") as string;
-            LastWriteTime = _record.GetString("last_write_time") as string;
-            ExpandDir = _record.GetString("expand_dir") as string;
-            Created = _record.GetString("created") as string;
-            Modified = _record.GetString("modified") as string;
+            Source = _record.GetString("source");
+            LastWriteTime = _record.GetString("last_write_time");
+            ExpandDir = _record.GetString("expand_dir");
+            Created = _record.GetString("created");
+            Modified = _record.GetString("modified");
         }
         public ExpandDataTable()
         {

@@ -351,13 +351,11 @@ namespace MyMarkdownViewer.Forms {
         /// Rejects a name that, after trimming, matches a group already in the combo box.
         /// </summary>
         bool IsValidCssName() {
-            var result = false;
             if(cCssGroupList.ContainsValue(cNewCssGroupName.Text.Trim())) {
                 ShowErrorDialog("css group is already registered.");
-                return result;
+                return false;
             }
-            result = true;
-            return result;
+            return true;
         }
 
         /// <summary>

@@ -358,12 +358,8 @@ namespace MyLib.File.MDFile.MDElement
         /// <returns>変換後の文字列</returns>
         protected string UnEscapeValue(string value)
         {
-            string result = value;
-
             // Only the escaped backtick is undone; other backslash sequences stay as written.
-            result = result.Replace("\\`", "`");
-
-            return result;
+            return value.Replace("\\`", "`");
         }
         
 

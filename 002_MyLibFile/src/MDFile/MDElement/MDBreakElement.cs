@@ -20,7 +20,7 @@ namespace MyLib.File.MDFile.MDElement
         /// <summary>
         /// This is integer division by three: 2 blank lines give 0, 3 to 5 give 1, and 6 give 2.
         /// </summary>
-        public int BreakCount { get { int count = _breakCount / 3; return count; } }
+        public int BreakCount { get { return _breakCount / 3; } }
 
         /// <summary>
         /// アイテムを取得

@@ -98,9 +98,7 @@ namespace MyLib.File.MDFile.MDElement
             pattern = pattern.Replace( "{1}", GroupKey.Src );
             // There are no anchors here, so each image in a line produces its own match, and
             // NextMatch visits them from last to first.
-            bool result = IsMatches( pattern, data );
-
-            return result;
+            return IsMatches( pattern, data );
         }
 
 

@@ -324,9 +324,8 @@ namespace MyLib.File.MDFile.MDElement
             }
 
             item.Value = match.Groups["value"].Value;
-            // The division is between integers, so Floor has nothing left to round: 0 to 3 spaces
-            // give level 0, 4 to 7 give 1, and 8 give 2.
-            item.Level = decimal.ToInt32( Math.Floor( (decimal)(match.Groups["indent"].Value.Length / 4) ) );
+            // Integer division: 0 to 3 spaces give level 0, 4 to 7 give 1, and 8 give 2.
+            item.Level = match.Groups["indent"].Value.Length / 4;
 
             return item;
         }

@@ -32,8 +32,7 @@ namespace MyLib.File.MDFile.MDElement
         {
             _values.Clear();
 
-            var temp = file.BufData;
-            _values.Add(temp);
+            _values.Add(file.BufData);
 
             while (file.ReadLineToBuf())
             {
@@ -43,8 +42,7 @@ namespace MyLib.File.MDFile.MDElement
                     break;
                 }
 
-                temp = file.BufData;
-                _values.Add(temp);
+                _values.Add(file.BufData);
             }
 
 

@@ -129,8 +129,7 @@ namespace MyLib.File.MDFile.MDElement
             //----------------------------------------
             if (0 < this.Titles.Count)
             {
-                string title = this.Titles[0];
-                var match = _attrRegex.Match(title);
+                var match = _attrRegex.Match(this.Titles[0]);
                 if (match.Success)
                 {
                     this.Titles[0] = match.Groups["value"].Value;
@@ -165,11 +164,9 @@ namespace MyLib.File.MDFile.MDElement
                     file.UndoRead();
                     break;
                 }
-                List<string> list = new List<string>(TrimId(file.BufData).Split('|'));
-
                 List<GeneralStructure> row = new List<GeneralStructure>();
 
-                foreach (var column in list)
+                foreach (var column in TrimId(file.BufData).Split('|'))
                 {
                     var match = _attrRegex.Match(column);
 
@@ -219,8 +216,6 @@ namespace MyLib.File.MDFile.MDElement
         //------------------------------------------------------------
         private bool SetColumnDef(string def)
         {
-            bool result = false;
-
             string value = def;
             string attrsString = "";
             var match = _attrRegex.Match(def);
@@ -232,7 +227,7 @@ namespace MyLib.File.MDFile.MDElement
 
             if (!_columnAlignmentMapping.ContainsKey(value))
             {
-                return result;
+                return false;
             }
 
 
@@ -252,8 +247,7 @@ namespace MyLib.File.MDFile.MDElement
 
             ColumnDefs.Add(columnDef);
 
-            result = true;
-            return result;
+            return true;
         }
 
     }
