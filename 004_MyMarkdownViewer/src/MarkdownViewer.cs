@@ -72,7 +72,7 @@ namespace MyMarkdownViewer
                     break;
                 }
 
-                if (info.Extension.Equals("md") || info.Extension.Equals("mmv"))
+                if (info.Extension.Equals(Extension.Markdown) || info.Extension.Equals(Extension.MarkdownArchive))
                 {
                     result = true;
                     break;
@@ -102,12 +102,12 @@ namespace MyMarkdownViewer
                     this.ShowMdList((DirectoryOperator)info);
                     break;
                 }
-                else if (info.Extension.Equals("md"))
+                else if (info.Extension.Equals(Extension.Markdown))
                 {
                     this.ConvertToHtml((FileOperator)info);
                     break;
                 }
-                else if (info.Extension.Equals("mmv"))
+                else if (info.Extension.Equals(Extension.MarkdownArchive))
                 {
                     this.ExtractMMV((FileOperator)info);
                     break;
@@ -186,11 +186,11 @@ namespace MyMarkdownViewer
                 {
                     this.ShowMdList((DirectoryOperator)info);
                 }
-                else if (info.Extension.Equals("md"))
+                else if (info.Extension.Equals(Extension.Markdown))
                 {
                     this.ConvertToHtml((FileOperator)info);
                 }
-                else if (info.Extension.Equals("mmv"))
+                else if (info.Extension.Equals(Extension.MarkdownArchive))
                 {
                     this.ExtractMMV((FileOperator)info);
                 }
@@ -251,7 +251,7 @@ namespace MyMarkdownViewer
             OpenFileDialog ofd = new OpenFileDialog();
 
             ofd.FileName = "";
-            ofd.Filter = string.Format("MDファイル(*.{0})|*.{0}|MMVファイル(*.{1})|*.{1}", "md", "mmv");
+            ofd.Filter = string.Format("MDファイル(*.{0})|*.{0}|MMVファイル(*.{1})|*.{1}", Extension.Markdown, Extension.MarkdownArchive);
             ofd.FilterIndex = 0;
             ofd.Title = "開くファイルを選択してください";
             ofd.RestoreDirectory = true;
@@ -267,7 +267,7 @@ namespace MyMarkdownViewer
                 // Multiselect is on, but only FileName, which is the first selected file, is
                 // opened and recorded.
                 FileOperator fo = new FileOperator(ofd.FileName);
-                if (fo.Extension.Equals("mmv"))
+                if (fo.Extension.Equals(Extension.MarkdownArchive))
                 {
                     this.ExtractMMV(fo);
                 }
@@ -330,11 +330,11 @@ namespace MyMarkdownViewer
             {
                 this.ShowMdList((DirectoryOperator)info);
             }
-            else if (info.Extension.Equals("md"))
+            else if (info.Extension.Equals(Extension.Markdown))
             {
                 this.ConvertToHtml((FileOperator)info);
             }
-            else if (info.Extension.Equals("mmv"))
+            else if (info.Extension.Equals(Extension.MarkdownArchive))
             {
                 this.ExtractMMV((FileOperator)info);
             }

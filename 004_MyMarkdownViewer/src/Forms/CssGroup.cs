@@ -53,7 +53,7 @@ namespace MyMarkdownViewer.Forms {
             foreach(var file in args.Files) {
                 var info = FileUtil.Create(file);
                 if(info.IsDirectory) { continue; }
-                if(!info.Extension.Equals("css")) { continue; }
+                if(!info.Extension.Equals(Util.Extension.Css)) { continue; }
                 result = true;
                 break;
             }
@@ -69,7 +69,7 @@ namespace MyMarkdownViewer.Forms {
 
             foreach(var filePath in filePaths) {
                 var info = FileUtil.Create(filePath);
-                if(info.IsDirectory || !info.Extension.Equals("css")) { continue; }
+                if(info.IsDirectory || !info.Extension.Equals(Util.Extension.Css)) { continue; }
                 AddRow(filePath);
             }
         }
@@ -239,7 +239,7 @@ namespace MyMarkdownViewer.Forms {
                     try {
                         // Format yyyyMMddHHmmss, for example 2:05:09 PM on 3 Mar 2024 becomes
                         // "20240303140509".
-                        var date = DateTime.Now.ToString("yyyyMMddHHmmss");
+                        var date = DateTime.Now.ToString(Util.Format.Date);
 
                         cssGroupItemTable.CssGroupId = cCssGroupList.GetSelectedKey();
                         cssGroupTable.OpenDatabase();
@@ -367,7 +367,7 @@ namespace MyMarkdownViewer.Forms {
                     cssGroupTable.OpenDatabase();
                     cssGroupTable.BeginTrans();
                     cssGroupTable.CssGroupName = cNewCssGroupName.Text;
-                    cssGroupTable.Created = DateTime.Now.ToString("yyyyMMddHHmmss");
+                    cssGroupTable.Created = DateTime.Now.ToString(Util.Format.Date);
                     cssGroupTable.Modified = cssGroupTable.Created;
                     if(!cssGroupTable.Insert()) {
                         ShowErrorDialog("fail to add css group");

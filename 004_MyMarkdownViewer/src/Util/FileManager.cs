@@ -202,7 +202,7 @@ namespace MyMarkdownViewer.Util
                         cacheData.Cache = cacheFile.FilePath;
                         // Timestamps use fourteen digits, year to second, so they sort as text in
                         // time order.
-                        cacheData.Modified = DateTime.Now.ToString("yyyyMMddHHmmss");
+                        cacheData.Modified = DateTime.Now.ToString(Format.Date);
                         // The creation time is set only when the record has none.
                         if (cacheData.Created.Length == 0)
                         {
@@ -351,7 +351,7 @@ namespace MyMarkdownViewer.Util
                 else
                 {
                     // New folders are named by the current time to the second under the unpack root.
-                    mmvDir = new DirectoryOperator(PathInfo.ExpandDir + @"\" + DateTime.Now.ToString("yyyyMMddHHmmss"));
+                    mmvDir = new DirectoryOperator(PathInfo.ExpandDir + @"\" + DateTime.Now.ToString(Format.Date));
                 }
 
                 mmvDir.Create();
@@ -372,9 +372,9 @@ namespace MyMarkdownViewer.Util
                 // The creation time is filled only when still unset.
                 if (string.IsNullOrEmpty(expandData.Created))
                 {
-                    expandData.Created = DateTime.Now.ToString("yyyyMMddHHmmss");
+                    expandData.Created = DateTime.Now.ToString(Format.Date);
                 }
-                expandData.Modified = DateTime.Now.ToString("yyyyMMddHHmmss");
+                expandData.Modified = DateTime.Now.ToString(Format.Date);
                 expandData.Insert();
 
                 // キャッシュファイルの数が制限値以上ならば削除する
@@ -399,7 +399,7 @@ namespace MyMarkdownViewer.Util
         {
             // The name depends only on the current second, so two calls within one second produce
             // the same name.
-            return DateTime.Now.ToString("yyyyMMddHHmmss") + ".tmp";
+            return DateTime.Now.ToString(Format.Date) + ".tmp";
         }
     }
 }

@@ -52,8 +52,7 @@ namespace MyLib.File.MDFile.MDElement
             public const char   Separator   = '&';
 
             /// <summary>
-            /// Single-letter keys for image attribute text such as "w=100&amp;h=50"; the image
-            /// elements compare keys against the same letters written as literals.
+            /// Single-letter keys for image and table attribute text such as "w=100&amp;h=50".
             /// </summary>
             public const string Align   = "a";
             public const string ColSpan = "c";
@@ -325,7 +324,7 @@ namespace MyLib.File.MDFile.MDElement
             // Example: "W=100 & a=center&w=200" gives { w: "200", a: "center" }. Keys are trimmed
             // and lowercased, values are trimmed, and a later duplicate key overwrites an earlier
             // one.
-            string[] attrs = attr.Split( '&' );
+            string[] attrs = attr.Split( AttrKey.Separator );
             foreach(var elem in attrs) {
                 var wk = elem.Split( '=' );
                 // A piece without '=' is skipped; when a piece has more than one '=', only the

@@ -87,7 +87,7 @@ namespace MyLib.File.MDFile.MDElement
         public override bool CanParse(FileOperator file)
         {
             // 画像の判定
-            string pattern = @"^!\[(?<alt>.*?)]\((?<src>.*?)\)$";
+            string pattern = @"^!\[(?<{0}>.*?)]\((?<{1}>.*?)\)$";
             pattern = pattern.Replace( "{0}", GroupKey.Alt );
             pattern = pattern.Replace( "{1}", GroupKey.Src );
             // The ^ and $ anchors require the image to be the whole line; text around it sends the
@@ -127,7 +127,7 @@ namespace MyLib.File.MDFile.MDElement
                 _src = match.Groups[GroupKey.Src].Value.Trim();
 
                 // 属性を解析
-                var attrs = match.Groups[GroupKey.Attrs].Value.Split('&');
+                var attrs = match.Groups[GroupKey.Attrs].Value.Split(AttrKey.Separator);
                 foreach(var elem in attrs) {
                     var wk = elem.Split('=');
                     if(wk.Length < 2) {
@@ -140,17 +140,17 @@ namespace MyLib.File.MDFile.MDElement
                     wk[1] = wk[1].Trim();
 
                     // 寄せ
-                    if(wk[0].Equals("a")) {
+                    if(wk[0].Equals(AttrKey.Align)) {
                         _align = wk[1];
                     }
 
                     // 幅
-                    else if(wk[0].Equals("w")) {
+                    else if(wk[0].Equals(AttrKey.Width)) {
                         _width = wk[1];
                     }
 
                     // 高さ
-                    else if(wk[0].Equals("h")) {
+                    else if(wk[0].Equals(AttrKey.Height)) {
                         _height = wk[1];
                     }
                 }

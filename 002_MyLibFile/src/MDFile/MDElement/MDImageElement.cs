@@ -130,7 +130,7 @@ namespace MyLib.File.MDFile.MDElement
                     _src = match.Groups[GroupKey.Src].Value.Trim();
 
                     // 属性を解析
-                    var attrs = match.Groups[GroupKey.Attrs].Value.Split('&');
+                    var attrs = match.Groups[GroupKey.Attrs].Value.Split(AttrKey.Separator);
                     foreach(var elem in attrs) {
                         var wk = elem.Split('=');
                         if(wk.Length < 2) {
@@ -143,12 +143,12 @@ namespace MyLib.File.MDFile.MDElement
                         wk[1] = wk[1].Trim();
 
                         // 幅
-                        if(wk[0].Equals("w")) {
+                        if(wk[0].Equals(AttrKey.Width)) {
                             _width = wk[1];
                         }
 
                         // 高さ
-                        else if(wk[0].Equals("h")) {
+                        else if(wk[0].Equals(AttrKey.Height)) {
                             _height = wk[1];
                         }
                     }

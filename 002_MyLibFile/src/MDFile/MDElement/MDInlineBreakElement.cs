@@ -62,7 +62,7 @@ namespace MyLib.File.MDFile.MDElement
         public override bool CanParse(string data)
         {
             // The $ anchor allows at most one match, one that ends at the end of the string.
-            string pattern = @"(?<data>.*) [  ]$";
+            string pattern = @"(?<{0}>.*) [  ]$";
             pattern = pattern.Replace( "{0}", GroupKey.Data );
             return IsMatches( pattern, data );
         }

@@ -140,7 +140,7 @@ namespace MyLib.File.MDFile.MDElement
         public override bool CanParse(FileOperator file)
         {
             // リスト要素正規表現
-            var pattern = @"^[0-9]\. (?<value>.*)";
+            var pattern = RegexPattern.RootOrderedList;
             // Only one digit is allowed before ". " at the start, so "10. x" does not start a list
             // while "1. x" and "* x" do; an indented line never starts one.
             var regex = new Regex( pattern );
@@ -150,7 +150,7 @@ namespace MyLib.File.MDFile.MDElement
                 return true;
             } 
             else {
-                pattern = @"^\*[ ](?<value>.*)";
+                pattern = RegexPattern.RootUnorderedList;
                 regex = new Regex( pattern );
                 if(regex.Match(file.BufData).Success) {
                     return true;
@@ -184,14 +184,14 @@ namespace MyLib.File.MDFile.MDElement
                 parent.Type = ListType.Ordered;
                 var match = olRegex.Match(file.BufData);
                 parent.Level = 0;
-                parent.Value = match.Groups["value"].Value;
+                parent.Value = match.Groups[GroupKey.Value].Value;
                 _items.Add( parent );
             }
             else {
                 parent.Type = ListType.Unordered;
                 var match = ulRegex.Match(file.BufData);
                 parent.Level = 0;
-                parent.Value = match.Groups["value"].Value;
+                parent.Value = match.Groups[GroupKey.Value].Value;
                 _items.Add( parent );
             }
 
@@ -323,9 +323,9 @@ namespace MyLib.File.MDFile.MDElement
                 return null;
             }
 
-            item.Value = match.Groups["value"].Value;
+            item.Value = match.Groups[GroupKey.Value].Value;
             // Integer division: 0 to 3 spaces give level 0, 4 to 7 give 1, and 8 give 2.
-            item.Level = match.Groups["indent"].Value.Length / 4;
+            item.Level = match.Groups[GroupKey.Indent].Value.Length / 4;
 
             return item;
         }

@@ -16,7 +16,7 @@ namespace MyLib.File.MDFile.MDElement
         //-----------------------------------------------------------------------
         public override string GetValue()
         {
-            return GetGroupValue("data");
+            return GetGroupValue(GroupKey.Data);
         }
         //-----------------------------------------------------------------------
         public override bool CanParse(FileOperator file)
@@ -26,7 +26,7 @@ namespace MyLib.File.MDFile.MDElement
         //-----------------------------------------------------------------------
         public override bool CanParse(string data)
         {
-            string pattern = @"(?<=^|\s)__(?<{0}>.*?)__(?=\s|$)".Replace("{0}", "data");
+            string pattern = @"(?<=^|\s)__(?<{0}>.*?)__(?=\s|$)".Replace("{0}", GroupKey.Data);
             return IsMatches(pattern, data);
         }
         //-----------------------------------------------------------------------

@@ -32,7 +32,7 @@ namespace MyLib.File.MDFile.MDElement
         };
 
         private Regex _attrRegex = new Regex(_attrPattern);
-        private static string _attrPattern = @"(?<{0}>.*)\s:=(?<{1}>.*)".Replace("{0}", "value").Replace("{1}", "attrs");
+        private static string _attrPattern = @"(?<{0}>.*)\s:=(?<{1}>.*)".Replace("{0}", GroupKey.Value).Replace("{1}", GroupKey.Attrs);
 
         //--------------------------------------------------
         //  MyLib.File.MDFile.MDElement.IMDElement
@@ -132,18 +132,18 @@ namespace MyLib.File.MDFile.MDElement
                 var match = _attrRegex.Match(this.Titles[0]);
                 if (match.Success)
                 {
-                    this.Titles[0] = match.Groups["value"].Value;
+                    this.Titles[0] = match.Groups[GroupKey.Value].Value;
 
-                    var attrs = this.ParseAttrs(match.Groups["attrs"].Value);
+                    var attrs = this.ParseAttrs(match.Groups[GroupKey.Attrs].Value);
 
-                    if (attrs.ContainsKey("w"))
+                    if (attrs.ContainsKey(AttrKey.Width))
                     {
-                        this.TableDef.Width = attrs["w"];
+                        this.TableDef.Width = attrs[AttrKey.Width];
                     }
 
-                    if (attrs.ContainsKey("a"))
+                    if (attrs.ContainsKey(AttrKey.Align))
                     {
-                        this.TableDef.Align = attrs["a"];
+                        this.TableDef.Align = attrs[AttrKey.Align];
                     }
 
                 }
@@ -173,17 +173,17 @@ namespace MyLib.File.MDFile.MDElement
                     GeneralStructure cell = new GeneralStructure();
                     if (match.Success)
                     {
-                        cell.Value = match.Groups["value"].Value;
+                        cell.Value = match.Groups[GroupKey.Value].Value;
 
-                        var attrs = this.ParseAttrs(match.Groups["attrs"].Value);
+                        var attrs = this.ParseAttrs(match.Groups[GroupKey.Attrs].Value);
 
-                        if (attrs.ContainsKey("c"))
+                        if (attrs.ContainsKey(AttrKey.ColSpan))
                         {
-                            cell.ColSpan = attrs["c"];
+                            cell.ColSpan = attrs[AttrKey.ColSpan];
                         }
-                        if (attrs.ContainsKey("r"))
+                        if (attrs.ContainsKey(AttrKey.RowSpan))
                         {
-                            cell.RowSpan = attrs["r"];
+                            cell.RowSpan = attrs[AttrKey.RowSpan];
                         }
                     }
                     else
@@ -221,8 +221,8 @@ namespace MyLib.File.MDFile.MDElement
             var match = _attrRegex.Match(def);
             if (match.Success)
             {
-                value = match.Groups["value"].Value;
-                attrsString = match.Groups["attrs"].Value;
+                value = match.Groups[GroupKey.Value].Value;
+                attrsString = match.Groups[GroupKey.Attrs].Value;
             }
 
             if (!_columnAlignmentMapping.ContainsKey(value))
@@ -239,9 +239,9 @@ namespace MyLib.File.MDFile.MDElement
             {
                 var attrs = ParseAttrs(attrsString);
 
-                if (attrs.ContainsKey("w"))
+                if (attrs.ContainsKey(AttrKey.Width))
                 {
-                    columnDef.Width = attrs["w"];
+                    columnDef.Width = attrs[AttrKey.Width];
                 }
             }
 
