@@ -27,13 +27,13 @@ namespace MyLib.WF.Component
             InitializeComponent();
             // Keeps OldIndex and OldValue in step with the selection; when the selection is
             // cleared (index -1) the value becomes "".
-            this.SelectedIndexChanged += new EventHandler(ComboBoxEx_SelectedIndexChanged);
+            this.SelectedIndexChanged += new EventHandler(ToolStripComboBoxEx_SelectedIndexChanged);
             OldIndex = -1;
             OldValue = "";
         }
 
 
-        void ComboBoxEx_SelectedIndexChanged(object sender, EventArgs e)
+        void ToolStripComboBoxEx_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (0 <= this.SelectedIndex)
             {
